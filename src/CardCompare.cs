@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using SouthernPoker;
+
+public class CardCompare : IComparer<OfflineCard>
+{
+
+	/// <summary>
+	/// Orders ascending by rank, and by suit only when ranks are equal.
+	/// </summary>
+	public int Compare(OfflineCard pa, OfflineCard pb)
+	{
+		int i = ( pa.getRank() - pb.getRank() );
+		if( i != 0)
+		{
+			return i;
+		}
+		return pa.getSuit() - pb.getSuit();
+	}
+}

@@ -1,0 +1,770 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using SouthernPoker;
+using UnityEngine;
+
+/// <summary>
+/// Offline table for one human seat and bot seats: deals, rotates turns through hasTurnPlayers,
+/// runs bot moves from Update via isNextTurn, and scores the loser's leftover cards when only one
+/// player still holds cards.
+/// </summary>
+public class OfflineTable : OfflineBaseTable
+{
+	private float BotThingkingTime = SPConstant.BotThingkingTime;
+	private System.Random random = new System.Random();
+
+	[SerializeField]
+	public static bool AdsPostionHasChanged = false;
+	[SerializeField]
+	private AudioClip dealStartCardClip;
+	private bool flagShowLeaderBoard = false;
+	[SerializeField]
+	private AudioClip goToPotClip;
+	private static OfflineTable instance;
+	private bool isEndGame;
+	[SerializeField]
+	private UIButton leaderBoardButton;
+	private int mHighestPostedScore = 0;
+	private bool notifyUpdatePos = false;
+	private int totalLose;
+	private bool isStarted = false;
+	public OfflineTable()
+	{
+	}
+
+	public void addCardToPlay(OfflineCard card)
+	{
+		cardToPlayList.Add(card);
+		// Suggestions run only for the first card picked and only when a hand is on the pot, so
+		// the pick is extended into a hand that can answer evalueResult.
+		if (cardToPlayList.Count == 1 && evalueResult != null)
+		{
+            List<OfflineCard> result = SuggestionCard.getCardList(actor.getCardList(), card, evalueResult);
+            if (result.Count > 0)
+            {
+                foreach (OfflineCard card2 in result)
+                {
+                    // The tapped card is already in the list, so it is skipped here to avoid
+                    // adding it twice.
+                    if ((card.getRank() != card2.getRank()) || (card.getSuit() != card2.getSuit()))
+                    {
+                        // Each suggested card has its selection state flipped to match being added
+                        // to the play list.
+                        if (!card2.getSelected())
+                        {
+                            card2.pushOn();
+                        }
+                        else
+                        {
+                            card2.pushOff();
+                        }
+                        cardToPlayList.Add(card2);
+                    }
+                }
+                Debug.Log("found suggestion cards");
+            }
+            else
+            {
+                Debug.Log("not found suggestion cards");
+            }
+			
+		}
+		if (playButton != null)
+		{
+			// The button is re-evaluated after every change so it is enabled only for a hand that
+			// beats, or opens, the current pot.
+			playButton.isEnabled = HandEvaluator.checkValid(cardToPlayList, evalueResult);
+		}
+	}
+
+	private void Awake()
+	{
+		instance = this;
+		totalLose = 0;
+		deck = new OfflineDeck(this);
+		potUIGrid = potObject.GetComponent<UIGrid>();
+		finishButton.gameObject.SetActive(true);
+        playButton.gameObject.SetActive(false);
+        passButton.gameObject.SetActive(false);
+		// The resume button shows only when a saved game exists, signalled by SPConstant.RESUME.
+		if (SPConstant.RESUME)
+		{
+			resumeButton.gameObject.SetActive(true);
+		}
+		else
+		{
+			resumeButton.gameObject.SetActive(false);
+		}
+	}
+
+	public void StartGame()
+	{
+		finishButton.gameObject.SetActive(true);
+		logo.gameObject.SetActive(false);
+		if (SPConstant.RESUME)
+		{
+			resumeButton.gameObject.SetActive(true);
+			foreach (OfflinePlayer player in activePlayer)
+			{
+				// Saved nicknames and scores are keyed by the player's object name; a missing key
+				// keeps the current nickname and a score of 0.
+				player.setNickName(PlayerPrefs.GetString(player.name + "nick", player.getNickName()));
+				player.score = PlayerPrefs.GetInt(player.name, 0);
+			}
+		}
+		else
+		{
+			Debug.Log("begin delete score");
+			// A fresh game drops any stored scores so totals start from zero.
+			CacheUtils.deleteScore(activePlayer);
+		}
+		StartCoroutine(GameStart(true));
+		this.isStarted = true;
+	}
+
+	public void BackToMenu()
+	{
+		// A save is written only while at least two players still hold cards and the game has not
+		// ended; otherwise there is nothing worth resuming.
+		if (hasTurnPlayers.Count > 1 && !isEndGame)
+		{
+			CacheUtils.save(activePlayer, hasTurnPlayers, actor, evalueResult, actorPosition, hasFocusPlayer);
+		}
+		MainMenu.actionUtils("back");
+		Application.LoadLevelAsync("MainMenu");
+	}
+
+	private void ChangeAppPos()
+	{
+		OfflineTable.AdsPostionHasChanged = true;
+		this.notifyUpdatePos = true;
+	}
+
+	private void checkcard(List<OfflineCard> cardList, EvalueResult e)
+	{
+		int count = cardList.Count;
+		// Hand type 0 with its last card at rank 12 marks a single deuce on the pot; type 5 with
+		// six cards and type 3 set the other flags that rotateActor clears each round.
+		if (e.getHandValueType() == 0)
+		{
+			OfflineCard card = cardList[count - 1];
+			if (card.getRank() == 12)
+			{
+				OfflineBaseTable.isDeuce = true;
+			}
+		}
+		if ((e.getHandValueType() == 5) && (count == 6))
+		{
+			OfflineBaseTable.is3Sttaight = true;
+		}
+		if (e.getHandValueType() == 3)
+		{
+			OfflineBaseTable.is4Kind = true;
+		}
+	}
+
+	public void clearCardToPlay()
+	{
+		cardToPlayList.Clear();
+		if (playButton != null)
+		{
+			playButton.isEnabled = false;
+		}
+	}
+
+	public int Compare(Transform a, Transform b)
+	{
+		CardCompare compare = new CardCompare();
+		OfflineCard card = a.GetComponent<OfflineCard>();
+		OfflineCard card2 = b.GetComponent<OfflineCard>();
+		return compare.Compare(card, card2);
+	}
+
+	private void endGame()
+	{
+		print("-------Game over------------");
+		scoreBoard.SetActive(true);
+		CacheUtils.saveScore(activePlayer);
+		CacheUtils.Delete();
+		MainMenu.actionUtils("over");
+		StartCoroutine(gameOver());
+		// totalLose resets only when a human finishes first, and otherwise grows by one per entry
+		// in listWinner, so it counts placings rather than games.
+		for (int i = 0; i < listWinner.Count; i++)
+		{
+			OfflinePlayer player = listWinner[i];
+			if ((i == 0) && !player.isBot)
+			{
+				this.totalLose = 0;
+			}
+			else
+			{
+				this.totalLose++;
+			}
+			print(player.name + " |stt: " + (i + 1));
+		}
+		if(GameManager.Instance.Authenticated){
+			long c = 0;
+			// The games-played counter is bumped locally either way and posted to the leaderboard
+			// only when signed in.
+			c += PlayerPrefs.GetInt(SPConstant.KEY_MOST_PLAY)+1;
+			PlayerPrefs.SetInt(SPConstant.KEY_MOST_PLAY, int.Parse(string.Empty + c));
+			GameManager.Instance.PutScore(c, SPConstant.LEADER_BOARD_MOST_PLAY);
+
+		}else{
+			int c = PlayerPrefs.GetInt(SPConstant.KEY_MOST_PLAY)+1;
+			PlayerPrefs.SetInt(SPConstant.KEY_MOST_PLAY, c);
+		}
+		MainMenu.showHZInterstitial();
+	}
+
+	public void Finish()
+	{
+
+		if (isStarted) {
+			// Once started, Finish speeds bots up to near-zero thinking time so the hand plays out
+			// quickly; before that it starts the game.
+			BotThingkingTime = 0.001f;
+			finishButton.gameObject.SetActive (false);
+		} else {
+			StartGame ();
+		}
+
+
+	}
+
+	public void foundFourTest(int i)
+	{
+		Debug.Log(OfflineBotUtils.getOnOfKind(activePlayer[3].getCardList(),-1,-1,i,1000,false));
+	}
+
+	private IEnumerator gameOver()
+	{
+		// Penalties apply only when exactly one player is left with cards: the last finisher gains
+		// what the loser is charged.
+		if ((this.listWinner.Count > 0) && (this.hasTurnPlayers.Count == 1))
+		{
+			OfflinePlayer endUser = this.hasTurnPlayers[0];
+			OfflinePlayer bfEndUser = this.listWinner[this.listWinner.Count - 1];
+            if (endUser.getCardList().Count > 0)
+            {
+                int totalBunderShit = OfflineBotUtils.checkBunderShit(endUser.getCardList());
+                if (totalBunderShit > 0)
+                {
+                    StartCoroutine(endUser.fault(totalBunderShit));
+                    StartCoroutine(bfEndUser.bonusScore(totalBunderShit));
+                }
+                yield return new WaitForSeconds(MainMenu.timeGameOver());
+            }
+		}
+		// Reset happens after the penalty wait so the animations finish before cards are cleared;
+		// the next deal then begins automatically.
+		this.Reset();
+		yield return new WaitForSeconds(0.5f);
+		StartCoroutine(GameStart(false));
+	}
+
+	public IEnumerator GameStart(bool loadedServer)
+	{
+		var startCardDelay = 0.1f;
+		var eachCardDelay = 0.05f;
+
+		for (int i = 0; i < activePlayer.Length; i++)
+		{
+			var index = i;
+			// Players already in listWinner are kept out of the deal.
+			if ((activePlayer[index].autoStart() && !listWinner.Contains(activePlayer[index])) && activePlayer[index].isActive())
+			{
+				hasTurnPlayers.Add(activePlayer[index]);
+			}
+			else
+			{
+				activePlayer[index].Reset();
+			}
+
+			activePlayer[index].showScore =false;
+			activePlayer[index].showRank = false;
+			activePlayer[index].enableFireIcon(false);
+			activePlayer[index].enableStartIcon(false);
+		}
+		if (hasTurnPlayers.Count > 1)
+		{
+			List<OfflineCard> startCardList;
+			List<OfflineCard>.Enumerator enumerator;
+			OfflineCard card;
+			if (loadedServer)
+			{
+				// Sorting by id makes hasTurnPlayers[index] line up with activePlayer[index] in
+				// the loop below.
+				hasTurnPlayers.Sort(delegate (OfflinePlayer a, OfflinePlayer b) {
+					return a.id.CompareTo(b.id);
+				});
+				// Four blocks of 13 cards are handed out, one per seat: 13..26 covers deck indices
+				// 13 to 25, up to 104 covering 91 to 103. The first seat dealt gets the start
+				// icon.
+				int num3 = 13;
+				int num4 = 0;
+				while (num3 <= 104)
+				{
+					for (int j = 0; j < activePlayer.Length; j++)
+					{
+						OfflinePlayer player3 = activePlayer[j];
+						if (!player3.autoStart() || listWinner.Contains(player3))
+						{
+							activePlayer[j].Reset();
+						}
+						else
+						{
+							List<OfflineCard> cardList = player3.getCardList();
+							int index = num3 - 13;
+							while (index < num3)
+							{
+								OfflineCard item = deck.deck[index];
+								item.setCurrent(player3);
+								cardList.Add(item);
+								index++;
+							}
+							if (num4 == 0)
+							{
+								activePlayer[j].enableStartIcon(true);
+							}
+							num4++;
+						}
+					}
+					num3 += 13;
+				}
+			}
+			yield return new WaitForSeconds(startCardDelay);
+			this.okTodeal = true;
+			if (loadedServer)
+			{
+				Sound.instance.play(this.dealStartCardClip);
+			}
+
+			for (int i = 0; i < activePlayer.Length; i++)
+			{
+				var index = i;
+				if (!loadedServer)
+				{
+					if (activePlayer[index].autoStart() && activePlayer[index].isActive()
+						&& !this.listWinner.Contains(activePlayer[index]))
+					{
+						this.hasTurnPlayers.Add(activePlayer[index]);
+					}
+					else
+					{
+						activePlayer[index].Reset();
+						continue;
+					}
+				}
+				else if (!activePlayer[index].autoStart())
+				{
+					activePlayer[index].Reset();
+					continue;
+				}
+				// hasTurnPlayers is indexed with the activePlayer index, which assumes every seat
+				// is in play.
+				hasTurnPlayers[index].enterTable(activePlayer[index]);
+				startCardList = hasTurnPlayers[index].getCardList();
+				enumerator = startCardList.GetEnumerator();
+				while (enumerator.MoveNext())
+				{
+					card = enumerator.Current;
+					card.pushStart();
+					card.enableBoxCollider(true);
+					card.displayCover(false);
+					yield return new WaitForSeconds(eachCardDelay);
+				}
+				startCardList.Sort(new CardCompare());
+				CardCompare.addIdPosition(startCardList);
+				ResetCardDept(startCardList, this.activePlayer[index].name);
+				hasTurnPlayers[index].resetCardDept();
+				if (!loadedServer && (index == (activePlayer.Length - 1)))
+				{
+					this.okTodeal = true;
+				}
+				if (index == 0)
+				{
+					activePlayer[index].enableFireIcon(true);
+				}
+			}
+			yield return new WaitForSeconds(0.2f);
+			// Starting at -1 makes the first rotateActor call land on position 0.
+			actorPosition = -1;
+			actor = null;
+			this.rotateActor();
+		}
+		else
+		{
+			endGame();
+			if (hasTurnPlayers.Count > 1)
+			{
+				int j = 0;
+				while (j < hasTurnPlayers.Count)
+				{
+					hasTurnPlayers[j].alwaysOpenPlayerInfo();
+					j++;
+				}
+			}
+			hasTurnPlayers.Clear();
+			if (!activePlayer[0].isExist)
+			{
+				yield return new WaitForSeconds(MainMenu.timeGameOver());
+				MainMenu.showAds();
+			}else
+			{
+				yield return new WaitForSeconds(MainMenu.timeGameOver());
+			}
+		
+		}
+
+	}
+
+	public OfflinePlayer getActor()
+	{
+		return actor;
+	}
+
+	public List<OfflinePlayer> getHasTurnPlayers()
+	{
+		return hasTurnPlayers;
+	}
+
+	public static OfflineTable getInstance()
+	{
+		return instance;
+	}
+
+	public bool isValidFake()
+	{
+		// Only true before anyone has finished this game and after totalLose reaches the threshold
+		// from MainMenu.totalLoseToFake().
+		return ((this.listWinner.Count < 1) && (this.totalLose >= MainMenu.totalLoseToFake()));
+	}
+
+	public void OnLeaderBoardClick()
+	{
+		if (GameManager.Instance.Authenticated)
+		{
+			GameManager.Instance.ShowLeaderboardUI();
+		}
+		else
+		{
+			GameManager.Instance.Authenticate();
+			// The leaderboard opens later from Update once authentication completes.
+			flagShowLeaderBoard = true;
+		}
+	}
+
+	private void OnReposition(UIGrid potUIGrid, int padDeth)
+	{
+		List<Transform> childList = potUIGrid.GetChildList();
+		for (int i = 0; i < childList.Count; i++)
+		{
+			OfflineCard card = childList[i].GetComponent<OfflineCard>();
+			// Depth offset 100 marks the temporary pot grid, whose cards are reactivated; the main
+			// pot uses 0, so pot layers stack without depth clashes.
+			if (padDeth == 100)
+			{
+				card.gameObject.SetActive(true);
+			}
+			card.transform.localScale = Vector3.one;
+			card.setDepth(padDeth + 1 + i);
+		}
+	}
+
+	private void OnReposition1()
+	{
+		OnReposition(potUIGrid, 0);
+	}
+
+	private void OnReposition2()
+	{
+		OnReposition(potTempUIGrid, 100);
+	}
+
+	public void passButtonClick()
+	{
+		enableActButton(false, false);
+		clearCardToPlay();
+		actor.passClick();
+		isNextTurn = true;
+	}
+
+	public void playButtonClick()
+	{
+		if (cardToPlayList.Count > 0)
+		{
+			EvalueResult currentCardlistEvalueResult = HandEvaluator.getEvalueCard(cardToPlayList);
+			HandEvaluator.playerKillOrFault(evalueResult, currentCardlistEvalueResult, actor, hasFocusPlayer);
+			evalueResult = currentCardlistEvalueResult;
+		}
+		hasFocusPlayer = actor;
+		isNextTurn = true;
+		enableActButton(false, false);
+	}
+
+	public void PostToLeaderboard()
+	{
+		int highestWinScore = this.activePlayer[0].score;
+		// Only a score higher than any already posted this session is sent.
+		if (GameManager.Instance.Authenticated && (highestWinScore > this.mHighestPostedScore))
+		{
+			GameManager.Instance.PutScore(highestWinScore, SPConstant.LEADER_BOARD_HEIGHT_SCORE);
+			this.mHighestPostedScore = highestWinScore;
+		}
+		else
+			Debug.LogWarning("Not reporting score, auth = " + GameManager.Instance.Authenticated + " " + highestWinScore + " <= " + this.mHighestPostedScore);
+	}
+
+	private List<OfflineCard> randomBotCard()
+	{
+		if (evalueResult != null)
+		{
+			OfflineSimpleCard[] array = evalueResult.getSimpleCards();
+			bool haveTwo = false;
+			foreach (OfflineSimpleCard card in array)
+			{
+				// A deuce on the pot always lets the bot answer; a rank 10 or above gives a 50%
+				// chance, and otherwise the bot passes.
+				if (card.getRank() == 12)
+				{
+					return actor.genarateCardList(evalueResult, hasFocusPlayer);
+				}
+				else if (card.getRank() >= 10 && !haveTwo)
+				{
+					haveTwo = true;
+					if (UnityEngine.Random.value < 0.5f)
+						return actor.genarateCardList(evalueResult, hasFocusPlayer);
+
+				}
+
+			}
+			if (haveTwo)
+			{
+				Debug.Log("bo bai de thong dong bot voi nhau");
+				return new List<OfflineCard>();
+			}
+		}
+
+
+		return actor.genarateCardList(evalueResult, hasFocusPlayer);
+	}
+
+	public void removeCardToPlay(OfflineCard card)
+	{
+		bool success = cardToPlayList.Remove(card);
+		if (playButton != null)
+		{
+			playButton.isEnabled = HandEvaluator.checkValid(cardToPlayList, evalueResult);
+		}
+	}
+
+	public void Reset()
+	{
+		if (playButton != null)
+		{
+			playButton.isEnabled = false;
+		}
+		foreach (OfflinePlayer player in activePlayer)
+		{
+			player.Reset();
+		}
+		cardToPlayList.Clear();
+		evalueResult = null;
+		isNextTurn = false;
+		hasTurnPlayers.Clear();
+		deck.resetCard();
+	}
+
+	protected void rotateActor()
+	{
+		actor.enableFireIcon(false);
+		// Seats wrap around hasTurnPlayers; a Count of 0 would throw here.
+		actorPosition = (actorPosition + 1) % hasTurnPlayers.Count;
+		actor = hasTurnPlayers[actorPosition];
+		actor.enableFireIcon(true);
+		// When play comes back to the last player who played, or nobody can still act, the round
+		// ends: the pot is cleared, pass flags reset and the special-hand flags dropped.
+		if (actor == hasFocusPlayer || getNumHasTurn() == 0)
+		{
+			evalueResult = null;
+			for (int num = 0; num < hasTurnPlayers.Count; num++)
+			{
+				hasTurnPlayers[num].IsPassTurn = false;
+			}
+			StartCoroutine(waitingForReset());
+			OfflineBaseTable.isDeuce = false;
+			OfflineBaseTable.is4Kind = false;
+			OfflineBaseTable.is3Sttaight = false;
+		}
+		if (actor.IsPassTurn)
+		{
+            bool isp = false;
+            if (evalueResult != null)
+            {
+                // A player who passed may still act if the pot is a deuce, a pair of deuces or a
+                // type-5 hand and they hold a straight of pairs that can cut it; otherwise the
+                // turn skips ahead recursively.
+                if ((evalueResult.getHandValueType() == 0 && evalueResult.getSimpleCards()[0].getRank() == 12) || (evalueResult.getHandValueType() == 1 && evalueResult.getSimpleCards()[0].getRank() == 12) || (evalueResult.getHandValueType() == 5))
+                {
+                    List<OfflineCard> cards = actor.getCardListDeep();
+                    cards.Sort(new CardCompare());
+                    if (OfflineBotUtils.findStraightTwoPair(cards, evalueResult.getSimpleCards()[0].getRank(), evalueResult.getSimpleCards()[0].getSuit(), 4, 500).Count > 0)
+                    {
+                        isp = true;
+                    }
+                }
+            }
+            if (!isp)
+            {
+                rotateActor();
+            }
+		}
+		else if (actor.isBot)
+		{
+			enableActButton(false, false);
+			isNextTurn = true;
+		}
+		else
+		{
+			enableActButton(true, true);
+			playButton.isEnabled = false;
+			isNextTurn = false;
+		}
+		// The round-reset check repeats after any skip so the player who ends up to act gets the
+		// free-lead buttons.
+		if ((actor == hasFocusPlayer) || (getNumHasTurn() == 0))
+		{
+			evalueResult = null;
+			for (int num = 0; num < hasTurnPlayers.Count; num++)
+			{
+				hasTurnPlayers[num].IsPassTurn = false;
+			}
+			StartCoroutine(waitingForReset());
+			if (!actor.isBot)
+			{
+				enableActButton(true, false);
+				isNextTurn = false;
+			}
+			else
+			{
+				enableActButton(false, false);
+				isNextTurn = true;
+			}
+			OfflineBaseTable.isDeuce = false;
+			OfflineBaseTable.is4Kind = false;
+			OfflineBaseTable.is3Sttaight = false;
+		}
+	}
+
+	private void setVolumeIcon()
+	{
+
+	}
+
+	private void ShowCustomAds()
+	{
+		ChangeAppPos();
+	}
+
+	private void Start()
+	{
+		if (SPConstant.isUseCustomAds() && (SPConstant.IMG_POKER != null))
+		{
+			ShowCustomAds();
+		}
+		if (OfflineBaseTable.listPlayer.Count == 0)
+		{
+			for (int i = 0; i < activePlayer.Length; i++)
+			{
+				activePlayer[i].id = i;
+				OfflineBaseTable.listPlayer.Add(activePlayer[i]);
+			}
+		}
+	}
+
+	public void toggleVolume()
+	{
+	}
+
+	private void Update()
+	{
+		if (!isStarted) {
+			return;
+		}
+		if (Input.GetKeyDown(KeyCode.Escape))
+		{
+			this.BackToMenu();
+		}
+		bool isAuthen = GameManager.Instance.Authenticating;
+		bool authened = GameManager.Instance.Authenticated;
+		if (!isAuthen)
+		{
+			if (authened && flagShowLeaderBoard)
+			{
+				GameManager.Instance.ShowLeaderboardUI();
+				flagShowLeaderBoard = false;
+			}
+		}
+		if (notifyUpdatePos)
+		{
+			notifyUpdatePos = false;
+		}
+
+		if (isNextTurn)
+		{
+			isNextTurn = false;
+			StartCoroutine(waitAct());
+		}
+	}
+
+	private IEnumerator waitAct()
+	{
+		yield return new WaitForSeconds(BotThingkingTime);
+		// Bots and human turns share this path; only bots that are not auto-passing continue.
+		if (!actor.isBot || actor.autoPass)
+		{
+			yield break;
+		}
+		List<OfflineCard> cardToPlayList = randomBotCard();
+		if (cardToPlayList.Count > 0)
+		{
+			yield return new WaitForSeconds(0.05f);
+			EvalueResult cardList2Result = HandEvaluator.getEvalueCard(cardToPlayList);
+			if (cardList2Result != null)
+			{
+				checkcard(cardToPlayList, cardList2Result);
+			}
+			HandEvaluator.playerKillOrFault(evalueResult, cardList2Result, actor, hasFocusPlayer);
+			evalueResult = cardList2Result;
+			hasFocusPlayer = actor;
+			isNextTurn = true;
+			// After a play the bot's turn ends through passClick after a short delay.
+			yield return new WaitForSeconds(SPConstant.BotThingkingTime/2);
+			actor.passClick();
+		}else
+			actor.passClick();
+	}
+
+	private IEnumerator waitingForReset()
+	{
+		yield return new WaitForSeconds(1f);
+		// After a one-second pause the pot is hidden and the temporary pot cards are moved back
+		// under the main grid.
+		List<Transform> potList = potUIGrid.GetChildList();
+		for (int i = 0; i < potList.Count; i++)
+		{
+			Transform t = potList[i];
+			t.gameObject.SetActive(false);
+		}
+		List<Transform> potTempList = potTempUIGrid.GetChildList();
+		for (int i = 0; i < potTempList.Count; i++)
+		{
+			Transform t = potTempList[i];
+			t.gameObject.SetActive(false);
+			potUIGrid.AddChild(t);
+		}
+	}
+}
