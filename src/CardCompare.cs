@@ -16,4 +16,15 @@ public class CardCompare : IComparer<OfflineCard>
 		}
 		return pa.getSuit() - pb.getSuit();
 	}
+
+	/// <summary>
+	/// Each card takes its place in the sorted order among its grid's children.
+	/// </summary>
+	public static void addIdPosition(List<OfflineCard> sortedCards)
+	{
+		for (int i = 0; i < sortedCards.Count; i++)
+		{
+			sortedCards[i].transform.SetSiblingIndex(i);
+		}
+	}
 }

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using SouthernPoker;
 using UnityEngine;
-using UnityEngine.UI;
 
 public class OfflinePlayer : MonoBehaviour
 {
@@ -49,6 +48,20 @@ public class OfflinePlayer : MonoBehaviour
 
 	public bool isBot = true;
 
+	/// <summary>
+	/// The seat is taken; a scene can leave a seat empty.
+	/// </summary>
+	public bool isExist = true;
+
+	public bool autoPass;
+
+	public bool showScore;
+
+	public bool showRank;
+
+	[SerializeField]
+	private UISprite startIcon;
+
 	[SerializeField]
 	private bool showCard = true;
 
@@ -79,6 +92,16 @@ public class OfflinePlayer : MonoBehaviour
 		cardObj.colorTint(Color.white);
 		cardObj.gameObject.SetActive(true);
         cardList.Add(cardObj);
+	}
+
+	public bool autoStart()
+	{
+		return this.isActive();
+	}
+
+	public bool isActive()
+	{
+		return this.isExist && base.gameObject.activeInHierarchy;
 	}
 
 	public void afterSwitch()
@@ -161,12 +184,30 @@ public class OfflinePlayer : MonoBehaviour
 		}
 	}
 
+	public void enableStartIcon(bool enable)
+	{
+		if (this.startIcon != null)
+		{
+			this.startIcon.gameObject.SetActive(enable);
+		}
+	}
+
 	public void enablePassIcon(bool enable)
 	{
 		if (this.passIcon != null)
 		{
 			this.passIcon.gameObject.SetActive(enable);
 		}
+	}
+
+	public void enterTable(OfflinePlayer player)
+	{
+		this.labelNickName.text = player.getNickName();
+	}
+
+	public void alwaysOpenPlayerInfo()
+	{
+		this.labelNickName.text = this.getNickName() + ": " + this.score;
 	}
 
 	public void endDealCard()
@@ -398,6 +439,14 @@ public class OfflinePlayer : MonoBehaviour
         card.goToPot(goToPotClip);
         this.cardList.Remove(card);
         this.grid.RemoveChild(card.transform);
+    }
+
+    /// <summary>
+    /// Re-lays the hand, so the cards' depths follow its order.
+    /// </summary>
+    public void resetCardDept()
+    {
+        this.grid.Reposition();
     }
 
     public void Reset()

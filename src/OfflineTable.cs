@@ -29,6 +29,7 @@ public class OfflineTable : OfflineBaseTable
 	private bool notifyUpdatePos = false;
 	private int totalLose;
 	private bool isStarted = false;
+	private bool okTodeal;
 	public OfflineTable()
 	{
 	}
@@ -320,7 +321,7 @@ public class OfflineTable : OfflineBaseTable
 							int index = num3 - 13;
 							while (index < num3)
 							{
-								OfflineCard item = deck.deck[index];
+								OfflineCard item = deck.getCards()[index];
 								item.setCurrent(player3);
 								cardList.Add(item);
 								index++;
@@ -372,7 +373,7 @@ public class OfflineTable : OfflineBaseTable
 				{
 					card = enumerator.Current;
 					card.pushStart();
-					card.enableBoxCollider(true);
+					card.enableButon(true);
 					card.displayCover(false);
 					yield return new WaitForSeconds(eachCardDelay);
 				}
@@ -411,7 +412,7 @@ public class OfflineTable : OfflineBaseTable
 			if (!activePlayer[0].isExist)
 			{
 				yield return new WaitForSeconds(MainMenu.timeGameOver());
-				MainMenu.showAds();
+				MainMenu.showHZInterstitial();
 			}else
 			{
 				yield return new WaitForSeconds(MainMenu.timeGameOver());
@@ -656,6 +657,17 @@ public class OfflineTable : OfflineBaseTable
 			OfflineBaseTable.isDeuce = false;
 			OfflineBaseTable.is4Kind = false;
 			OfflineBaseTable.is3Sttaight = false;
+		}
+	}
+
+	/// <summary>
+	/// Each card of the sorted hand gets its depth in that order.
+	/// </summary>
+	private void ResetCardDept(List<OfflineCard> sortedCards, string playerName)
+	{
+		for (int i = 0; i < sortedCards.Count; i++)
+		{
+			sortedCards[i].setDepth(i + 1);
 		}
 	}
 

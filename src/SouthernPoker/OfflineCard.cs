@@ -21,6 +21,7 @@ namespace SouthernPoker
 		private float currentYpos;
 		private Transform parentPot;
 		private bool selected;
+		private OfflinePlayer current;
 		[SerializeField]
 		private UISprite
 				back;
@@ -50,6 +51,14 @@ namespace SouthernPoker
 			this.back.color = color;
 		}
 		
+		/// <summary>
+		/// Greyed while covered.
+		/// </summary>
+		public void displayCover (bool cover)
+		{
+			this.colorTint (cover ? Color.gray : Color.white);
+		}
+
 		public void enableButon (bool enable)
 		{
 			try {
@@ -131,6 +140,14 @@ namespace SouthernPoker
 			this.setSelected (true);
 		}
 		
+		/// <summary>
+		/// Goes into the hand of the player set by setCurrent.
+		/// </summary>
+		public void pushStart ()
+		{
+			this.current.DealCard (this);
+		}
+
 		public void reset ()
 		{		
 			this.colorTint (Color.white);
@@ -146,6 +163,11 @@ namespace SouthernPoker
 			this.back.transform.eulerAngles = new Vector3 (0, 0, 0);
 		}
 		
+		public void setCurrent (OfflinePlayer player)
+		{
+			this.current = player;
+		}
+
 		public void setDepth (int depth)
 		{
 			this.front.depth = depth;
