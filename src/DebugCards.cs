@@ -54,7 +54,7 @@ public class DebugCards : MonoBehaviour
     {
         if (userServer)
         {
-            table.GameStart(false);
+            table.StartCoroutine(table.GameStart(false));
         }
     }
 

@@ -91,6 +91,7 @@ public class OfflinePlayer : MonoBehaviour
 		}
 		cardObj.colorTint(Color.white);
 		cardObj.gameObject.SetActive(true);
+		cardObj.setCurrent(this);
         cardList.Add(cardObj);
 	}
 

@@ -85,6 +85,8 @@ public class OfflineTable : OfflineBaseTable
 		totalLose = 0;
 		deck = new OfflineDeck(this);
 		potUIGrid = potObject.GetComponent<UIGrid>();
+		potUIGrid.onReposition = OnReposition1;
+		potTempUIGrid.onReposition = OnReposition2;
 		finishButton.gameObject.SetActive(true);
         playButton.gameObject.SetActive(false);
         passButton.gameObject.SetActive(false);
@@ -217,6 +219,7 @@ public class OfflineTable : OfflineBaseTable
 			int c = PlayerPrefs.GetInt(SPConstant.KEY_MOST_PLAY)+1;
 			PlayerPrefs.SetInt(SPConstant.KEY_MOST_PLAY, c);
 		}
+		PostToLeaderboard();
 		MainMenu.showHZInterstitial();
 	}
 
@@ -270,16 +273,16 @@ public class OfflineTable : OfflineBaseTable
 	{
 		var startCardDelay = 0.1f;
 		var eachCardDelay = 0.05f;
+		// The previous game's first finisher leads the next one.
+		OfflinePlayer firstWin = listWinner.Count > 0 ? listWinner[0] : null;
+		listWinner.Clear();
+		actor = null;
+		this.isStarted = true;
 
 		for (int i = 0; i < activePlayer.Length; i++)
 		{
 			var index = i;
-			// Players already in listWinner are kept out of the deal.
-			if ((activePlayer[index].autoStart() && !listWinner.Contains(activePlayer[index])) && activePlayer[index].isActive())
-			{
-				hasTurnPlayers.Add(activePlayer[index]);
-			}
-			else
+			if (!activePlayer[index].autoStart() || !activePlayer[index].isActive())
 			{
 				activePlayer[index].Reset();
 			}
@@ -289,53 +292,20 @@ public class OfflineTable : OfflineBaseTable
 			activePlayer[index].enableFireIcon(false);
 			activePlayer[index].enableStartIcon(false);
 		}
+		deck.shuffle();
+		if (initPlayerAndCardCache(firstWin))
+		{
+			showPotFromCache();
+		}
+		else
+		{
+			CacheUtils.plusTotalPlayed();
+		}
 		if (hasTurnPlayers.Count > 1)
 		{
 			List<OfflineCard> startCardList;
 			List<OfflineCard>.Enumerator enumerator;
 			OfflineCard card;
-			if (loadedServer)
-			{
-				// Sorting by id makes hasTurnPlayers[index] line up with activePlayer[index] in
-				// the loop below.
-				hasTurnPlayers.Sort(delegate (OfflinePlayer a, OfflinePlayer b) {
-					return a.id.CompareTo(b.id);
-				});
-				// Four blocks of 13 cards are handed out, one per seat: 13..26 covers deck indices
-				// 13 to 25, up to 104 covering 91 to 103. The first seat dealt gets the start
-				// icon.
-				int num3 = 13;
-				int num4 = 0;
-				while (num3 <= 104)
-				{
-					for (int j = 0; j < activePlayer.Length; j++)
-					{
-						OfflinePlayer player3 = activePlayer[j];
-						if (!player3.autoStart() || listWinner.Contains(player3))
-						{
-							activePlayer[j].Reset();
-						}
-						else
-						{
-							List<OfflineCard> cardList = player3.getCardList();
-							int index = num3 - 13;
-							while (index < num3)
-							{
-								OfflineCard item = deck.getCards()[index];
-								item.setCurrent(player3);
-								cardList.Add(item);
-								index++;
-							}
-							if (num4 == 0)
-							{
-								activePlayer[j].enableStartIcon(true);
-							}
-							num4++;
-						}
-					}
-					num3 += 13;
-				}
-			}
 			yield return new WaitForSeconds(startCardDelay);
 			this.okTodeal = true;
 			if (loadedServer)
@@ -346,28 +316,14 @@ public class OfflineTable : OfflineBaseTable
 			for (int i = 0; i < activePlayer.Length; i++)
 			{
 				var index = i;
-				if (!loadedServer)
+				activePlayer[index].enterTable(activePlayer[index]);
+				// A seat that had finished before a resume holds no cards.
+				if (!hasTurnPlayers.Contains(activePlayer[index]))
 				{
-					if (activePlayer[index].autoStart() && activePlayer[index].isActive()
-						&& !this.listWinner.Contains(activePlayer[index]))
-					{
-						this.hasTurnPlayers.Add(activePlayer[index]);
-					}
-					else
-					{
-						activePlayer[index].Reset();
-						continue;
-					}
-				}
-				else if (!activePlayer[index].autoStart())
-				{
-					activePlayer[index].Reset();
 					continue;
 				}
-				// hasTurnPlayers is indexed with the activePlayer index, which assumes every seat
-				// is in play.
-				hasTurnPlayers[index].enterTable(activePlayer[index]);
-				startCardList = hasTurnPlayers[index].getCardList();
+				activePlayer[index].enablePassIcon(activePlayer[index].IsPassTurn);
+				startCardList = activePlayer[index].getCardList();
 				enumerator = startCardList.GetEnumerator();
 				while (enumerator.MoveNext())
 				{
@@ -380,20 +336,24 @@ public class OfflineTable : OfflineBaseTable
 				startCardList.Sort(new CardCompare());
 				CardCompare.addIdPosition(startCardList);
 				ResetCardDept(startCardList, this.activePlayer[index].name);
-				hasTurnPlayers[index].resetCardDept();
+				activePlayer[index].resetCardDept();
 				if (!loadedServer && (index == (activePlayer.Length - 1)))
 				{
 					this.okTodeal = true;
 				}
-				if (index == 0)
+				if (activePlayer[index] == actor)
 				{
 					activePlayer[index].enableFireIcon(true);
 				}
+				if (activePlayer[index] == hasTurnPlayers[0])
+				{
+					activePlayer[index].enableStartIcon(true);
+				}
 			}
 			yield return new WaitForSeconds(0.2f);
-			// Starting at -1 makes the first rotateActor call land on position 0.
-			actorPosition = -1;
-			actor = null;
+			// The deal chose the first actor; rotateActor moves on one position, so it starts one
+			// before that actor.
+			actorPosition = hasTurnPlayers.IndexOf(actor) - 1;
 			this.rotateActor();
 		}
 		else
@@ -489,8 +449,7 @@ public class OfflineTable : OfflineBaseTable
 	{
 		enableActButton(false, false);
 		clearCardToPlay();
-		actor.passClick();
-		isNextTurn = true;
+		endTurn(true);
 	}
 
 	public void playButtonClick()
@@ -500,10 +459,84 @@ public class OfflineTable : OfflineBaseTable
 			EvalueResult currentCardlistEvalueResult = HandEvaluator.getEvalueCard(cardToPlayList);
 			HandEvaluator.playerKillOrFault(evalueResult, currentCardlistEvalueResult, actor, hasFocusPlayer);
 			evalueResult = currentCardlistEvalueResult;
+			playToPot(cardToPlayList);
 		}
 		hasFocusPlayer = actor;
-		isNextTurn = true;
 		enableActButton(false, false);
+		endTurn(false);
+	}
+
+	/// <summary>
+	/// The played cards leave the actor's hand for the pot, face up.
+	/// </summary>
+	private void playToPot(List<OfflineCard> cards)
+	{
+		foreach (OfflineCard card in new List<OfflineCard>(cards))
+		{
+			actor.removeCard(card, goToPotClip);
+			card.showCard(true);
+		}
+		potUIGrid.Reposition();
+	}
+
+	/// <summary>
+	/// Ends the actor's turn: a pass is marked, a player left without cards is placed (the first
+	/// one wins), then the turn moves on, or the game ends when one player still holds cards.
+	/// </summary>
+	private void endTurn(bool pass)
+	{
+		if (pass)
+		{
+			actor.IsPassTurn = true;
+			actor.enablePassIcon(true);
+		}
+		actor.passClick();
+		if (actor.getCardList().Count == 0)
+		{
+			listWinner.Add(actor);
+			hasTurnPlayers.Remove(actor);
+			// The rotation goes on from the seat after the one that finished.
+			actorPosition--;
+			if (listWinner.Count == 1)
+			{
+				StartCoroutine(actor.win(MAX_SCORE));
+			}
+			if (!actor.isBot)
+			{
+				finishButton.gameObject.SetActive(true);
+			}
+		}
+		if (hasTurnPlayers.Count == 1)
+		{
+			endGame();
+		}
+		else
+		{
+			rotateActor();
+		}
+	}
+
+	/// <summary>
+	/// On resume, what must be beaten lies face up in the pot; the other cards out of play are put
+	/// away.
+	/// </summary>
+	private void showPotFromCache()
+	{
+		OfflineCard[] cards = deck.getCards();
+		for (int i = deck.getNextCardIndex(); i < cards.Length; i++)
+		{
+			cards[i].gameObject.SetActive(false);
+		}
+		if (evalueResult != null)
+		{
+			foreach (OfflineSimpleCard simpleCard in evalueResult.getSimpleCards())
+			{
+				OfflineCard card = deck.deal(simpleCard.getRank(), simpleCard.getSuit());
+				card.gameObject.SetActive(true);
+				card.showCard(true);
+			}
+		}
+		potUIGrid.Reposition();
 	}
 
 	public void PostToLeaderboard()
@@ -621,16 +654,18 @@ public class OfflineTable : OfflineBaseTable
             if (!isp)
             {
                 rotateActor();
+                return;
             }
 		}
-		else if (actor.isBot)
+		if (actor.isBot)
 		{
 			enableActButton(false, false);
 			isNextTurn = true;
 		}
 		else
 		{
-			enableActButton(true, true);
+			// No pass on a free lead.
+			enableActButton(true, evalueResult != null);
 			playButton.isEnabled = false;
 			isNextTurn = false;
 		}
@@ -687,18 +722,18 @@ public class OfflineTable : OfflineBaseTable
 		{
 			ShowCustomAds();
 		}
-		if (OfflineBaseTable.listPlayer.Count == 0)
+		// This Room's own seats.
+		OfflineBaseTable.listPlayer.Clear();
+		for (int i = 0; i < activePlayer.Length; i++)
 		{
-			for (int i = 0; i < activePlayer.Length; i++)
-			{
-				activePlayer[i].id = i;
-				OfflineBaseTable.listPlayer.Add(activePlayer[i]);
-			}
+			activePlayer[i].id = i;
+			OfflineBaseTable.listPlayer.Add(activePlayer[i]);
 		}
 	}
 
 	public void toggleVolume()
 	{
+		NGUITools.soundVolume = NGUITools.soundVolume > 0f ? 0f : 1f;
 	}
 
 	private void Update()
@@ -752,12 +787,12 @@ public class OfflineTable : OfflineBaseTable
 			HandEvaluator.playerKillOrFault(evalueResult, cardList2Result, actor, hasFocusPlayer);
 			evalueResult = cardList2Result;
 			hasFocusPlayer = actor;
-			isNextTurn = true;
+			playToPot(cardToPlayList);
 			// After a play the bot's turn ends through passClick after a short delay.
 			yield return new WaitForSeconds(SPConstant.BotThingkingTime/2);
-			actor.passClick();
+			endTurn(false);
 		}else
-			actor.passClick();
+			endTurn(true);
 	}
 
 	private IEnumerator waitingForReset()
