@@ -100,6 +100,7 @@ public class MainMenu : MonoBehaviour {
 			resumeButton.SetActive(false);
 		}
 		SPConstant.gaV3 = gav3;
+		udpatePopup.SetActive (getVersion () > SPConstant.Version);
 	}
 	
 	IEnumerator setupDisplay() {
@@ -293,9 +294,15 @@ public class MainMenu : MonoBehaviour {
 	
 	public void QuitGame() {
 		if (timeToQuit () > 0) {
+			StartCoroutine (quitAfter (timeToQuit ()));
 		} else {
 			Application.Quit ();
 		}
+	}
+	
+	IEnumerator quitAfter(float seconds) {
+		yield return new WaitForSeconds (seconds);
+		Application.Quit ();
 	}
 	
 	
