@@ -137,6 +137,7 @@ public class HandEvaluator
             OfflineCard c = sortedCards[0];
             int tmpRank = c.getRank();
             List<OfflineCard> cTemp = new List<OfflineCard>();
+            cTemp.Add(c);
             for (int i = 1; i < total; i++)
             {
                 c = sortedCards[i];
