@@ -645,7 +645,7 @@ public class OfflineTable : OfflineBaseTable
                 {
                     List<OfflineCard> cards = actor.getCardListDeep();
                     cards.Sort(new CardCompare());
-                    if (OfflineBotUtils.findStraightTwoPair(cards, evalueResult.getSimpleCards()[0].getRank(), evalueResult.getSimpleCards()[0].getSuit(), 4, 500).Count > 0)
+                    if (OfflineBotUtils.findStraightTwoPair(cards, -1, -1, 4, 500).Count > 0)
                     {
                         isp = true;
                     }
