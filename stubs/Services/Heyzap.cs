@@ -51,8 +51,7 @@ namespace Heyzap
 	public class HZBannerShowOptions
 	{
 		public const string POSITION_TOP = "top";
-		public const string POSITION_BOTTOM = "bottom";
 
-		public string Position = POSITION_BOTTOM;
+		public string Position;
 	}
 }
