@@ -471,7 +471,7 @@ public class OfflineTable : OfflineBaseTable
 	/// </summary>
 	private void playToPot(List<OfflineCard> cards)
 	{
-		foreach (OfflineCard card in new List<OfflineCard>(cards))
+		foreach (OfflineCard card in cards)
 		{
 			actor.removeCard(card, goToPotClip);
 			card.showCard(true);

@@ -66,7 +66,7 @@ namespace UnityEngine
 			}
 			foreach (Coroutine c in new List<Coroutine>(coroutines))
 			{
-				if (!c.owner.gameObject.activeInHierarchy || !IsInScene(c.owner.gameObject))
+				if (!c.owner.gameObject.activeInHierarchy)
 				{
 					coroutines.Remove(c);
 				}
@@ -87,17 +87,7 @@ namespace UnityEngine
 
 		private static bool Runs(MonoBehaviour b)
 		{
-			return b.enabled && b.gameObject.activeInHierarchy && IsInScene(b.gameObject);
-		}
-
-		private static bool IsInScene(GameObject go)
-		{
-			Transform t = go.transform;
-			while (t.parent != null)
-			{
-				t = t.parent;
-			}
-			return roots.Contains(t.gameObject);
+			return b.enabled && b.gameObject.activeInHierarchy;
 		}
 
 		private static List<MonoBehaviour> ActiveBehaviours()

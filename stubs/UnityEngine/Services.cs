@@ -35,6 +35,11 @@ namespace UnityEngine
 		private static void Set(string key, object value)
 		{
 			Data()[key] = value;
+			Save();
+		}
+
+		private static void Save()
+		{
 			File.WriteAllText(path, JsonSerializer.Serialize(data));
 		}
 
@@ -67,7 +72,7 @@ namespace UnityEngine
 		{
 			if (Data().Remove(key))
 			{
-				File.WriteAllText(path, JsonSerializer.Serialize(data));
+				Save();
 			}
 		}
 	}
