@@ -91,7 +91,7 @@ public class TableJobsTests : TableTest
 	}
 
 	[Fact]
-	public void T3_PlayMovesTheCardsToThePotScoresABombOnATwoAndMovesTheTurnOn()
+	public void T3_PlayMovesTheCardsToThePotABombOnATwoIsScoredOnceWhoeverPlaysItAndTheTurnMovesOn()
 	{
 		ResumeRound("0,Ann,False,3s-3h-4s-4h-5c-5d-9c@1,Bo,False,6s-7s@2,Cy,False,8s-Ts@3,Di,False,Jh-Qh", "0,2h", "Ann", "Di");
 		Assert.Null(Program.Execute("tap 4s"));
@@ -106,6 +106,15 @@ public class TableJobsTests : TableTest
 		Assert.Equal(-MainMenu.total_ak_deuce(), Seat(3).score);
 		Assert.Same(Seat(1), Scenes.table.getActor());
 		Assert.False(PersonCanAct());
+
+		// A bot's bomb on the person's 2 is scored once, as the person's is.
+		ResumeRound("0,Ann,False,2h-3s-4c@1,Bo,False,6s-6c-6d-6h-9s@2,Cy,False,8s-Ts@3,Di,False,Jh-Qh", "0,Kh", "Ann", "Di");
+		int[] before = { Seat(0).score, Seat(1).score };
+		Command("tap 2h");
+		Command("play");
+		Assert.Equal("9s", Hand(1));
+		Assert.Equal(before[0] - MainMenu.total_ak_deuce(), Seat(0).score);
+		Assert.Equal(before[1] + MainMenu.total_ak_deuce(), Seat(1).score);
 	}
 
 	[Fact]

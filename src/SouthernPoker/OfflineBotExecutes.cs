@@ -86,8 +86,7 @@ namespace SouthernPoker
 
         /// <summary>
         /// Answers four of a kind with a run of four pairs (eight cards). Failing that, it answers
-        /// with a higher four of a kind. Kills are recorded only while the previous player still
-        /// holds cards.
+        /// with a higher four of a kind.
         /// </summary>
         public static List<OfflineCard> fourOfKindExecute(List<OfflineCard> sortedCards, OfflineSimpleCard[] simpleCards, int aggression, OfflinePlayer oldPlayer, OfflinePlayer actor)
         {
@@ -95,24 +94,9 @@ namespace SouthernPoker
             List<OfflineCard> list = findStraightTwoPair(sortedCards, simpleCards[simpleCards.Length - 1].getRank(), simpleCards[simpleCards.Length - 1].getSuit(), 4, aggression);
             if (list.Count == 8)
             {
-                if (oldPlayer != null && oldPlayer.getCardList().Count > 0)
-                {
-                    actor.KillFourDeuce();
-                    oldPlayer.FailKillFourDeuce();
-                }
                 return list;
             }
             List<OfflineCard> list2 = executePairCard(sortedCards, simpleCards[0].getRank(), simpleCards[0].getSuit(), 4, aggression);
-            // A four-card answer counts as a kill only when the table flags show a deuce or a
-            // three-pair run was in play.
-            if (list2.Count == 4 && oldPlayer != null && oldPlayer.getCardList().Count > 0)
-            {
-                if (OfflineBaseTable.isDeuce || OfflineBaseTable.is3Sttaight)
-                {
-                    actor.KillFourDeuce();
-                    oldPlayer.FailKillFourDeuce();
-                }
-            }
             return (list2);
         }
 
@@ -214,8 +198,6 @@ namespace SouthernPoker
                         List<OfflineCard> list2 = FakeBotExecutes.randomHighCard(new List<OfflineCard>(sortedCards), true, actor);
                         if (list2.Count > 0)
                         {
-                            actor.KillDeuce();
-                            oldPlayer.FailKillDeuce();
                             return (list2);
                         }
                     }
@@ -329,22 +311,10 @@ namespace SouthernPoker
             {
                 if (onOfKind.Count > 0)
                 {
-                    if (oldPlayer != null && oldPlayer.getCardList().Count > 0)
-                    {
-
-                        actor.KillDeuce();
-                        oldPlayer.FailKillDeuce();
-                    }
                     return (onOfKind);
                 }
                 if (list2.Count > 0)
                 {
-                    if (oldPlayer != null && oldPlayer.getCardList().Count > 0)
-                    {
-
-                        actor.KillDeuce();
-                        oldPlayer.FailKillDeuce();
-                    }
                     return (list2);
                 }
             }
@@ -457,23 +427,11 @@ namespace SouthernPoker
                 List<OfflineCard> list = findStraightTwoPair(sortedCards, simpleCards[simpleCards.Length - 1].getRank(), simpleCards[simpleCards.Length - 1].getSuit(), 4, aggression);
                 if (list.Count == 8)
                 {
-                    if (oldPlayer != null && oldPlayer.getCardList().Count > 0)
-                    {
-
-                        actor.KillPairDeuce();
-                        oldPlayer.FailKillPairDeuce();
-                    }
                     return (list);
                 }
                 List<OfflineCard> onOfKind = getOnOfKind(sortedCards, simpleCards[0].getRank(), simpleCards[0].getSuit(), 4, aggression, false);
                 if (onOfKind.Count > 0)
                 {
-                    if (oldPlayer != null && oldPlayer.getCardList().Count > 0)
-                    {
-
-                        actor.KillPairDeuce();
-                        oldPlayer.FailKillPairDeuce();
-                    }
                     return (onOfKind);
                 }
             }
@@ -811,8 +769,7 @@ namespace SouthernPoker
         }
         /// <summary>
         /// Beats a run of pairs. A run of four pairs (eight cards) is tried first. Against six
-        /// cards, four of a kind is tried next. Then a higher run of three pairs is tried. Each
-        /// kill is recorded only under the matching table flags.
+        /// cards, four of a kind is tried next. Then a higher run of three pairs is tried.
         /// </summary>
         public static List<OfflineCard> straighTwoPairExecute(List<OfflineCard> sortedCards, OfflineSimpleCard[] simpleCards, int aggression, OfflinePlayer actor, OfflinePlayer oldPlayer)
         {
@@ -823,14 +780,6 @@ namespace SouthernPoker
             List<OfflineCard> list = findStraightTwoPair(sortedCards, rank, offlineSimpleCard.getSuit(), 4, aggression);
             if (list.Count == 8)
             {
-                if (oldPlayer != null && oldPlayer.getCardList().Count > 0)
-                {
-                    if (OfflineBaseTable.isDeuce || OfflineBaseTable.is4Kind || OfflineBaseTable.is3Sttaight)
-                    {
-                        actor.KillStraightPair();
-                        oldPlayer.FailKillStraightPair();
-                    }
-                }
                 return (list);
             }
             switch (num2)
@@ -846,11 +795,6 @@ namespace SouthernPoker
                         List<OfflineCard> onOfKind = getOnOfKind(sortedCards, -1, -1, 4, aggression, false);
                         if (onOfKind.Count > 0)
                         {
-                            if (oldPlayer != null && oldPlayer.getCardList().Count > 0 && OfflineBaseTable.is3Sttaight)
-                            {
-                                actor.KillStraightPair();
-                                oldPlayer.FailKillStraightPair();
-                            }
                             return (onOfKind);
                         }
                         break;
@@ -860,12 +804,6 @@ namespace SouthernPoker
             List<OfflineCard> list2 = findStraightTwoPair(sortedCards, rank2, offlineSimpleCard.getSuit(), 3, aggression);
             if (list2.Count > 0)
             {
-
-                if (oldPlayer != null && oldPlayer.getCardList().Count > 0 && OfflineBaseTable.isDeuce)
-                {
-                    actor.KillStraightPair();
-                    oldPlayer.FailKillStraightPair();
-                }
                 return (list2);
             }
             return (new List<OfflineCard>());
