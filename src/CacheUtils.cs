@@ -175,6 +175,7 @@ public class CacheUtils
 				if (!string.IsNullOrEmpty(offlinePlayer.name))
 				{
 					PlayerPrefs.SetInt(offlinePlayer.name, offlinePlayer.score);
+					PlayerPrefs.SetString(offlinePlayer.name + "nick", offlinePlayer.getNickName());
 				}
 				if (evalue != null)
 				{

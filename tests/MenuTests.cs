@@ -37,7 +37,7 @@ public class MenuTests : TableTest
 	}
 
 	[Fact]
-	public void M3_ResumeBringsBackScoresHandsPotTurnPassesAndWhoFinished()
+	public void M3_ResumeBringsBackNamesScoresHandsPotTurnPassesAndWhoFinished()
 	{
 		PlayerPrefs.SetInt("Player0", 7);
 		PlayerPrefs.SetInt("Player2", -3);
@@ -65,6 +65,12 @@ public class MenuTests : TableTest
 		Assert.Contains("seat 0  Ann", screen);
 		Assert.Equal(1, CacheUtils.getPlayed());
 		Assert.DoesNotContain(Seat(2), Scenes.table.getHasTurnPlayers());
+
+		// Back and Resume again: the seat that had gone out keeps its name.
+		string gone = Seat(2).getNickName();
+		Command("back");
+		Command("resume");
+		Assert.Contains("seat 2  " + gone, Command("start"));
 	}
 
 	[Fact]
