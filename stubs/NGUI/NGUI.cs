@@ -51,9 +51,7 @@ public class UIGrid : MonoBehaviour
 	public enum Sorting
 	{
 		None,
-		Alphabetic,
 		Horizontal,
-		Vertical,
 		Custom
 	}
 
@@ -85,14 +83,6 @@ public class UIGrid : MonoBehaviour
 		if (sorting == Sorting.Horizontal)
 		{
 			list = list.OrderBy(t => t.localPosition.x).ToList();
-		}
-		else if (sorting == Sorting.Vertical)
-		{
-			list = list.OrderByDescending(t => t.localPosition.y).ToList();
-		}
-		else if (sorting == Sorting.Alphabetic)
-		{
-			list = list.OrderBy(t => t.name, StringComparer.Ordinal).ToList();
 		}
 		else if (sorting == Sorting.Custom && onCustomSort != null)
 		{

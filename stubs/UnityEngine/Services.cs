@@ -105,7 +105,7 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		private static System.Random random = new System.Random();
+		private static readonly System.Random random = new System.Random();
 
 		public static float value { get { return (float)random.NextDouble(); } }
 
@@ -113,11 +113,6 @@ namespace UnityEngine
 		public static int Range(int min, int max)
 		{
 			return max <= min ? min : random.Next(min, max);
-		}
-
-		public static void InitState(int seed)
-		{
-			random = new System.Random(seed);
 		}
 	}
 
