@@ -183,7 +183,6 @@ public class HandEvaluator
                     }
                     else if (card.getRank() != tmpRank)
                     {
-                        result.Clear();
                         break;
                     }
                 }

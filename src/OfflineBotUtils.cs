@@ -251,8 +251,8 @@ public class OfflineBotUtils {
 						}
 					} else {
 						// When the first card that fails to beat the target is reached, the card
-						// just above it is the lowest one that beats it.
-						if (i < count - 1) {
+						// just above it is the lowest one that beats it, unless it is a refused 2.
+						if (i < count - 1 && sortedCards [i + 1].getRank () != 12) {
 							result.Add (sortedCards [i + 1]);
 							return result;
 						} else {
@@ -462,7 +462,6 @@ public class OfflineBotUtils {
 						result.Add (card);
 						currentRank = card.getRank ();
 					} else if (card.getRank () != currentRank) {
-						result.Clear ();
 						break;
 
 					}

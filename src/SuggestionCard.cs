@@ -208,7 +208,7 @@ public class SuggestionCard
 			// Three consecutive pairs can also be beaten by four of a kind.
 			if (result.Count == 0 && evalueResult.getSimpleCards().Length / 2 == 3)
 			{
-				result = getOnOfKind(sortedCards, cardSelected, rank, suit, 4);
+				result = getOnOfKind(sortedCards, cardSelected, -1, -1, 4);
 			}
 		}
 		return result;

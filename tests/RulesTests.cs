@@ -74,6 +74,7 @@ public class RulesTests : TableTest
 		Assert.Equal(4, HandEvaluator.checkForWinST(Cards("2s 2h 2c 2d 5s 7h 9c Jd")).Count);
 		Assert.Equal(10, HandEvaluator.checkForWinST(Cards("3s 3h 4s 4h 5c 5d 6s 6h 7c 7d Jc")).Count);
 		Assert.Equal(12, HandEvaluator.checkForWinST(Cards("3s 4s 5s 6s 7s 8s 9s Ts Js Qs Ks As Ah")).Count);
+		Assert.Equal(12, HandEvaluator.checkForWinST(Cards("3s 4s 5h 6s 7s 8s 9s Ts Js Qs Ks As 2h")).Count);
 		Assert.Null(HandEvaluator.checkForWinST(Cards("3s 3h 4s 5h 7c 8d 9s Th Jc Qd Kh Ac 2c")));
 	}
 
@@ -129,6 +130,24 @@ public class RulesTests : TableTest
 
 		List<OfflineCard> lead = OfflineBotExecutes.getCards("bot", Cards("3s 5h 8c Jd Ks"), null, 0, null, Seat(1));
 		Assert.True(HandEvaluator.checkValid(lead, null));
+		Assert.Equal("3s 4h 5c", Symbols(OfflineBotExecutes.RamdomMoreCar(Cards("3s 4h 5c 9d Ks"), 0, Seat(1))));
+
+		// A pair of 2s is bombed by a run of four pairs or four of a kind of any rank.
+		EvalueResult twos = HandEvaluator.getEvalueCard(Cards("2s 2h"));
+		Assert.Equal(8, OfflineBotExecutes.getCards("bot", Cards("3s 3h 4s 4h 5c 5d 6s 6h 9c"), twos, 0, null, Seat(1)).Count);
+		Assert.Equal("7s 7c 7d 7h", Symbols(OfflineBotExecutes.getCards("bot", Cards("7s 7h 7c 7d 9c"), twos, 0, null, Seat(1))));
+
+		// A 2 the bot refuses to spend on a King is not played anyway: it passes about one time in
+		// four (refused 2s), not one in sixteen.
+		Seat(2).getCardList().RemoveRange(0, 2);
+		int passes = 0;
+		for (int i = 0; i < 2000; i++)
+		{
+			play = OfflineBotExecutes.getCards("bot", Cards("4s 9c 2h"), HandEvaluator.getEvalueCard(Cards("Ks")), 0, Seat(2), null);
+			Assert.True(play.Count == 0 || Symbols(play) == "2h");
+			passes += 1 - play.Count;
+		}
+		Assert.InRange(passes, 300, 700);
 	}
 
 	[Fact]
@@ -153,6 +172,8 @@ public class RulesTests : TableTest
 		Assert.Equal("6s 7c 8s", Symbols(SuggestionCard.getCardList(hand, hand[1], HandEvaluator.getEvalueCard(Cards("4s 5c 6d")))));
 		Assert.Equal("6s 6h 7c 7d 8s 8h", Symbols(SuggestionCard.getCardList(hand, sevenC, HandEvaluator.getEvalueCard(Cards("2s")))));
 		Assert.Empty(SuggestionCard.getCardList(hand, hand[8], HandEvaluator.getEvalueCard(Cards("2s"))));
+		List<OfflineCard> four = Cards("6s 6h 6c 6d Qs");
+		Assert.Equal(4, SuggestionCard.getCardList(four, four[0], HandEvaluator.getEvalueCard(Cards("9s 9h Ts Th Js Jh"))).Count);
 	}
 
 	[Fact]

@@ -424,12 +424,12 @@ namespace SouthernPoker
             // a kind.
             if (simpleCards[0].getRank() == 12)
             {
-                List<OfflineCard> list = findStraightTwoPair(sortedCards, simpleCards[simpleCards.Length - 1].getRank(), simpleCards[simpleCards.Length - 1].getSuit(), 4, aggression);
+                List<OfflineCard> list = findStraightTwoPair(sortedCards, -1, -1, 4, aggression);
                 if (list.Count == 8)
                 {
                     return (list);
                 }
-                List<OfflineCard> onOfKind = getOnOfKind(sortedCards, simpleCards[0].getRank(), simpleCards[0].getSuit(), 4, aggression, false);
+                List<OfflineCard> onOfKind = getOnOfKind(sortedCards, -1, -1, 4, aggression, false);
                 if (onOfKind.Count > 0)
                 {
                     return (onOfKind);
