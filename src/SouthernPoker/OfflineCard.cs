@@ -75,20 +75,20 @@ namespace SouthernPoker
 		
 		
 		/// <summary>
-		/// Resets pose and rotation, disables input, then reparents to the pot. parentPot must have
-		/// been set by init(Transform, int, int).
+		/// Disables input, reparents to the pot, then resets pose and rotation there. parentPot must
+		/// have been set by init(Transform, int, int).
 		/// </summary>
 		public void goToPot (AudioClip goToPotClip)
 		{
 			NGUITools.PlaySound (goToPotClip);
 			enableButon (false);
+			this.transform.parent = parentPot;
 			this.transform.localScale = Vector3.one; 
 			this.transform.localPosition = Vector3.zero;
 			this.front.pivot = UIWidget.Pivot.Bottom;
 			this.back.pivot = UIWidget.Pivot.Bottom;
 			this.front.transform.eulerAngles = new Vector3 (0, 0, 0);
 			this.back.transform.eulerAngles = new Vector3 (0, 0, 0);
-			this.transform.parent = parentPot;
 		}
 		
 		private IEnumerator gotoPotS ()
