@@ -70,9 +70,8 @@ public class FakeBotExecutes
     }
 
     /// <summary>
-    /// Returns totalOfKind cards of one rank other than 12, but the first card of the list is never
-    /// added to result. Returns an empty list when too few cards are given, and null when no group
-    /// is found.
+    /// Returns totalOfKind cards of one rank other than 12. Returns an empty list when too few cards
+    /// are given, and null when no group is found.
     /// </summary>
     protected static List<OfflineCard> getOnOfKind(List<OfflineCard> sortedCards, int totalOfKind)
     {
@@ -85,6 +84,7 @@ public class FakeBotExecutes
 
         OfflineCard card = sortedCards[0];
         int tmpRank = card.getRank();
+        result.Add(card);
         for (int i = 1; i < total; i++)
         {
             card = sortedCards[i];
@@ -164,7 +164,7 @@ public class FakeBotExecutes
 
             // Redeal only happens when a combination was found that is no larger than the play;
             // otherwise all hands are left untouched.
-            if (fakeList != null && fakeList.Count <= tmpTotal)
+            if (fakeList != null && fakeList.Count > 0 && fakeList.Count <= tmpTotal)
             {
                 foreach (var c in fakeList)
                 {
@@ -191,9 +191,7 @@ public class FakeBotExecutes
 
                 for (int k = 0; k < tmpTotalCard; k++)
                 {
-                    // Random.Range with ints excludes the upper bound, so the last pool card is
-                    // never picked here.
-                    int removeFor = Random.Range(0, tmpCardPer.Count - 1);
+                    int removeFor = Random.Range(0, tmpCardPer.Count);
                     groupList.Add(tmpCardPer[removeFor]);
                     tmpCardPer.RemoveAt(removeFor);
                 }
@@ -222,7 +220,7 @@ public class FakeBotExecutes
                         groupList = new List<OfflineCard>();
                         for (int k = 0; k < tmpTotalCard; k++)
                         {
-                            int removeFor = Random.Range(0, tmpCardPer.Count - 1);
+                            int removeFor = Random.Range(0, tmpCardPer.Count);
                             groupList.Add(tmpCardPer[removeFor]);
                             tmpCardPer.RemoveAt(removeFor);
                         }

@@ -24,9 +24,7 @@ public class FakeCards
             MakeListCards();
         }
 
-        // The integer upper bound is exclusive, so the last entry of cardListAll is never chosen
-        // at random.
-        string str = cardListAll[Random.Range(0, cardListAll.Count - 1)];
+        string str = cardListAll[Random.Range(0, cardListAll.Count)];
 
         if (_str != string.Empty)
         {

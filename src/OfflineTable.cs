@@ -192,8 +192,8 @@ public class OfflineTable : OfflineBaseTable
 		CacheUtils.Delete();
 		MainMenu.actionUtils("over");
 		StartCoroutine(gameOver());
-		// totalLose resets only when a human finishes first, and otherwise grows by one per entry
-		// in listWinner, so it counts placings rather than games.
+		// totalLose resets when a human finishes first, and otherwise grows by one per entry in
+		// listWinner, so it counts placings rather than games.
 		for (int i = 0; i < listWinner.Count; i++)
 		{
 			OfflinePlayer player = listWinner[i];
@@ -201,7 +201,7 @@ public class OfflineTable : OfflineBaseTable
 			{
 				this.totalLose = 0;
 			}
-			else
+			else if (listWinner[0].isBot)
 			{
 				this.totalLose++;
 			}

@@ -142,10 +142,10 @@ namespace SouthernPoker
 		 */
 		public void shuffle ()
 		{
-			// Swaps each slot with any position in the whole deck, then rewinds dealing to the
-			// first card.
+			// Swaps each slot with itself or a later position, then rewinds dealing to the first
+			// card.
 			for (int i = 0; i < OfflineDeck.NO_OF_CARDS; i++) {
-				int pos = random.Next (OfflineDeck.NO_OF_CARDS);
+				int pos = random.Next (i, OfflineDeck.NO_OF_CARDS);
 				OfflineCard tmp = this.cards [i];
 				this.cards [i] = this.cards [pos];
 				this.cards [pos] = tmp;
