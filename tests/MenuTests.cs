@@ -2,11 +2,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The menu's jobs, M1 to M6, through the MainMenu scene the start builds.</summary>
+/// <summary>The menu's jobs, through the MainMenu scene the start builds.</summary>
 public class MenuTests : TableTest
 {
 	[Fact]
-	public void M1_OpeningShowsVersionSignsInOnceSetsUpAdsAndOffersResumeAfterAGame()
+	public void OpeningShowsVersionSignsInOnceSetsUpAdsAndOffersResumeAfterAGame()
 	{
 		Load("MainMenu");
 		Program.Settle();
@@ -25,7 +25,7 @@ public class MenuTests : TableTest
 	}
 
 	[Fact]
-	public void M2_NewGameDeletesTheSavedRoundAndLoadsTheRoom()
+	public void NewGameDeletesTheSavedRoundAndLoadsTheRoom()
 	{
 		PlayerPrefs.SetString("p1-info", "0,Ann,False,3s@1,Bo,False,4s");
 		SPConstant.RESUME = true;
@@ -37,7 +37,7 @@ public class MenuTests : TableTest
 	}
 
 	[Fact]
-	public void M3_ResumeBringsBackNamesScoresHandsPotTurnPassesAndWhoFinished()
+	public void ResumeBringsBackNamesScoresHandsPotTurnPassesAndWhoFinished()
 	{
 		PlayerPrefs.SetInt("Player0", 7);
 		PlayerPrefs.SetInt("Player2", -3);
@@ -74,7 +74,7 @@ public class MenuTests : TableTest
 	}
 
 	[Fact]
-	public void M4_LeaderboardSignsInWhenNeededThenShows()
+	public void LeaderboardSignsInWhenNeededThenShows()
 	{
 		Load("MainMenu");
 		int shown = GameManager.Instance.shownCount;
@@ -92,7 +92,7 @@ public class MenuTests : TableTest
 	}
 
 	[Fact]
-	public void M5_EscapeQuitsTheProgram()
+	public void EscapeQuitsTheProgram()
 	{
 		Load("MainMenu");
 		Program.Settle();
@@ -104,7 +104,7 @@ public class MenuTests : TableTest
 	}
 
 	[Fact]
-	public void M6_UpdatePopupOpensForANewerVersion()
+	public void UpdatePopupOpensForANewerVersion()
 	{
 		Load("MainMenu");
 		Assert.False(Scenes.updatePopup.activeSelf);

@@ -6,7 +6,7 @@ using SouthernPoker;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The table's jobs, T1 to T12, through the Room scene the start builds; the person's
+/// <summary>The table's jobs, through the Room scene the start builds; the person's
 /// seat is driven by the start's own commands (taps through OnPress, the buttons' calls).</summary>
 public class TableJobsTests : TableTest
 {
@@ -42,7 +42,7 @@ public class TableJobsTests : TableTest
 	}
 
 	[Fact]
-	public void T1_StartDealsThirteenDistinctSortedCardsToEachSeatAndTheFirstPlayerLeads()
+	public void StartDealsThirteenDistinctSortedCardsToEachSeatAndTheFirstPlayerLeads()
 	{
 		PlayerPrefs.SetInt("Player1", 9);
 		Load("Room");
@@ -69,7 +69,7 @@ public class TableJobsTests : TableTest
 	}
 
 	[Fact]
-	public void T2_TapsRaiseCardsCompleteAGroupAndPlayIsEnabledOnlyForAWinningHand()
+	public void TapsRaiseCardsCompleteAGroupAndPlayIsEnabledOnlyForAWinningHand()
 	{
 		StartWithHands("3s 4c 9h 9s", "5s 6s", "7s 8s", "Js Qs");
 		Command("tap 3s");
@@ -91,7 +91,7 @@ public class TableJobsTests : TableTest
 	}
 
 	[Fact]
-	public void T3_PlayMovesTheCardsToThePotABombOnATwoIsScoredOnceWhoeverPlaysItAndTheTurnMovesOn()
+	public void PlayMovesTheCardsToThePotABombOnATwoIsScoredOnceWhoeverPlaysItAndTheTurnMovesOn()
 	{
 		ResumeRound("0,Ann,False,3s-3h-4s-4h-5c-5d-9c@1,Bo,False,6s-7s@2,Cy,False,8s-Ts@3,Di,False,Jh-Qh", "0,2h", "Ann", "Di");
 		Assert.Null(Program.Execute("tap 4s"));
@@ -118,7 +118,7 @@ public class TableJobsTests : TableTest
 	}
 
 	[Fact]
-	public void T4_APassIsMarkedAndSkippedUntilTheRoundEndsUnlessThePasserCanCutATwo()
+	public void APassIsMarkedAndSkippedUntilTheRoundEndsUnlessThePasserCanCutATwo()
 	{
 		ResumeRound("0,Ann,False,3s-4c-6d-9h@1,Bo,False,4s-5s-Kd@2,Cy,False,8s-Ts-Qd@3,Di,False,Jh-Qh", "0,5h", "Ann", "Di");
 		Assert.Null(Program.Execute("pass"));
@@ -143,7 +143,7 @@ public class TableJobsTests : TableTest
 	}
 
 	[Fact]
-	public void T5_EachBotActsOncePerTurnAfterItsThinkingTime()
+	public void EachBotActsOncePerTurnAfterItsThinkingTime()
 	{
 		Load("Room");
 		Command("start");
@@ -173,7 +173,7 @@ public class TableJobsTests : TableTest
 	}
 
 	[Fact]
-	public void T6_WhenEveryoneElsePassesThePotClearsAndTheLastPlayerLeadsFreely()
+	public void WhenEveryoneElsePassesThePotClearsAndTheLastPlayerLeadsFreely()
 	{
 		ResumeRound("0,Ann,False,2h-3s-4c@1,Bo,False,5s-7d@2,Cy,False,6s-8d@3,Di,False,9s-Jd", null, "Ann", "Di");
 		Assert.False(Scenes.passButton.gameObject.activeSelf);
@@ -189,7 +189,7 @@ public class TableJobsTests : TableTest
 	}
 
 	[Fact]
-	public void T7_FinishingPlacesTheWinnerAndTheGameEndScoresSavesPostsAndDealsTheNext()
+	public void FinishingPlacesTheWinnerAndTheGameEndScoresSavesPostsAndDealsTheNext()
 	{
 		MainMenu.disableAds = 0;
 		PlayerPrefs.SetInt(SPConstant.KEY_MOST_PLAY, 4);
@@ -223,7 +223,7 @@ public class TableJobsTests : TableTest
 	private const int MAX = 4;
 
 	[Fact]
-	public void T8_FinishDuringAGameMakesTheBotsActAtOnce()
+	public void FinishDuringAGameMakesTheBotsActAtOnce()
 	{
 		Load("Room");
 		Command("start");
@@ -236,7 +236,7 @@ public class TableJobsTests : TableTest
 	}
 
 	[Fact]
-	public void T9_BackSavesTheRoundAndResumeGivesBackTheSameHandsAndTurn()
+	public void BackSavesTheRoundAndResumeGivesBackTheSameHandsAndTurn()
 	{
 		Load("MainMenu");
 		Command("new");
@@ -258,7 +258,7 @@ public class TableJobsTests : TableTest
 	}
 
 	[Fact]
-	public void T10_SoundTurnsOffAndOn()
+	public void SoundTurnsOffAndOn()
 	{
 		Load("Room");
 		Command("start");
@@ -275,7 +275,7 @@ public class TableJobsTests : TableTest
 	}
 
 	[Fact]
-	public void T11_PresetHandsDebugCardsStartAndBalancingDeals()
+	public void PresetHandsDebugCardsStartAndBalancingDeals()
 	{
 		StartWithHands("3s 4c 9h 9s", "5s 6s", "7s 8s", "Js Qs 2h");
 		Assert.Equal("3s 4c 9s 9h", Hand(0));
@@ -305,7 +305,7 @@ public class TableJobsTests : TableTest
 	}
 
 	[Fact]
-	public void T12_FoundFourTestLogsSeatThreesGroups()
+	public void FoundFourTestLogsSeatThreesGroups()
 	{
 		StartWithHands("3s", "5s", "7s", "9s 9h 9c 9d");
 		int lines = Log().Split('\n').Length;
