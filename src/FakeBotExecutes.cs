@@ -171,7 +171,7 @@ public class FakeBotExecutes
                     mCards.Remove(c);
                 }
 
-                IDictionary<string, List<OfflineCard>> mapSwich = new Dictionary<string, List<OfflineCard>>();
+                IDictionary<string, List<OfflineCard>> mapSwitch = new Dictionary<string, List<OfflineCard>>();
 
 
                 int totalNeedForAll = 0;
@@ -203,7 +203,7 @@ public class FakeBotExecutes
                 {
                     return new List<OfflineCard>();
                 }
-                mapSwich.Add(actor.name, groupList);
+                mapSwitch.Add(actor.name, groupList);
 
                 foreach (var p in list)
                 {
@@ -232,16 +232,16 @@ public class FakeBotExecutes
                         {
                             return new List<OfflineCard>();
                         }
-                        mapSwich.Add(p.name, groupList);
+                        mapSwitch.Add(p.name, groupList);
                     }
                 }
                 // Hands are switched only after every new hand passed the instant-win check, so a
                 // failure leaves all players unchanged.
                 foreach (var p in list)
                 {
-                    if (mapSwich.ContainsKey(p.name))
+                    if (mapSwitch.ContainsKey(p.name))
                     {
-                        p.switchFakeCards(mapSwich[p.name]);
+                        p.switchFakeCards(mapSwitch[p.name]);
                     }
                 }
                 // The actor is switched but does not get afterSwitch.

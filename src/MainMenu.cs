@@ -36,7 +36,7 @@ public class MainMenu : MonoBehaviour {
 	public const string YOUR_AD_UNIT_ID = "YOUR_AD_UNIT_ID";
 	private bool ALWAY_SHOW_BANNER;
 	private static int countToShowInterstitialAd;
-	private static bool firstShowInterstitialaAd;
+	private static bool firstShowInterstitialAd;
 	private bool flagShowLeaderBoard;
 	public GoogleAnalyticsV4 gav3;
 	private bool isShowAds;
@@ -60,7 +60,7 @@ public class MainMenu : MonoBehaviour {
 	public static string TOTAL_AK_FOUR = "TOTAL_AK_FOUR";
 	public static string TOTAL_AK_PAIR_DEUCE = "TOTAL_AK_PAIR_DEUCE";
 	public static string TOTAL_FAIL_DEUCE = "TOTAL_FAIL_DEUCE";
-	public static string TOTAL_STRAIGH_PAIR = "TOTAL_STRAIGH_PAIR";
+	public static string TOTAL_STRAIGHT_PAIR = "TOTAL_STRAIGH_PAIR";
 	
 	
 	public static int disableAds = 1;
@@ -68,7 +68,7 @@ public class MainMenu : MonoBehaviour {
 		showInterstitialAd(location);
 	}
 	
-	public static bool allowAbmob(string location) {
+	public static bool allowAdmob(string location) {
 		if(location == null || location.Length == 0) return false;
 		string a = "back over";
 		
@@ -106,7 +106,7 @@ public class MainMenu : MonoBehaviour {
 	IEnumerator setupDisplay() {
 		yield return new WaitForSeconds (1.0f);
 		setupBanner ();
-		setupIntersitial ();
+		setupInterstitial ();
 	}
 	
 	
@@ -123,7 +123,7 @@ public class MainMenu : MonoBehaviour {
 	}
 	
 	
-	public void setupIntersitial() {
+	public void setupInterstitial() {
 		if (disableAds == 0) {
 			Heyzap.HZInterstitialAd.Fetch ();
 			Heyzap.HZInterstitialAd.Show();

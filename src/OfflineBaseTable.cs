@@ -33,7 +33,7 @@ public class OfflineBaseTable : MonoBehaviour
     protected OfflinePlayer hasFocusPlayer;
     protected bool isNextTurn;
     protected List<OfflinePlayer> hasTurnPlayers = new List<OfflinePlayer>();
-    public static bool is3Sttaight = false;
+    public static bool is3Straight = false;
     public static bool is4Kind = false;
     public static bool isDeuce = false;
     private int idFake = 4;
@@ -339,7 +339,7 @@ public class OfflineBaseTable : MonoBehaviour
         {
             this.idFake = TopPlayer.chickenPlayer().id;
         }
-        if(idFake == 4 && TopPlayer.topMorechicken()>10)
+        if(idFake == 4 && TopPlayer.topMoreChicken()>10)
         {
             this.idFake = TopPlayer.chickenPlayer().id;
         }

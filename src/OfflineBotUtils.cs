@@ -14,7 +14,7 @@ public class OfflineBotUtils {
 	/// 3 if any non-12 rank appears four times. Example: two black and one red rank-12 card with a
 	/// four of a kind gives 1+1+2+3 = 7.
 	/// </summary>
-	public static int checkBunderShit (List<OfflineCard> sortedCardsLoser) {
+	public static int checkLeftoverPenalty (List<OfflineCard> sortedCardsLoser) {
 		sortedCardsLoser.Sort(new CardCompare());
 		
 		int s = 0;
@@ -73,7 +73,7 @@ public class OfflineBotUtils {
 		return true;
 	}
 	
-	public static bool chekKillDeuce (List<OfflineCard> sortedCards, int rankTarget, int suitTarget, int aggression, int countCard = 0) {
+	public static bool checkKillDeuce (List<OfflineCard> sortedCards, int rankTarget, int suitTarget, int aggression, int countCard = 0) {
 		// The count is not a pure count of rank-12 cards: from the second one on each adds 2, and
 		// repeated ranks add 1 or 2. The result is true when fewer than 2 cards are left outside
 		// that tally.
@@ -97,7 +97,7 @@ public class OfflineBotUtils {
 				}
 			}
 		}
-		return (count - deuce) < 2 || getRamdom(countCard);
+		return (count - deuce) < 2 || getRandom(countCard);
 	}
 	
 	/// <summary>
@@ -166,7 +166,7 @@ public class OfflineBotUtils {
 			tempLst.Clear ();
 		}
 
-		return getRsultFromAll (resultListAll, aggression);
+		return getResultFromAll (resultListAll, aggression);
 	}
 	
 	/// <summary>
@@ -224,18 +224,18 @@ public class OfflineBotUtils {
 			}
 
 			UnityEngine.Debug.Log ("resultListAll : " + resultListAll.Count);
-			return getRsultFromAll (resultListAll, aggression);
+			return getResultFromAll (resultListAll, aggression);
 	}
 	
 	/// <summary>
-	/// With probability set by getRamdom it walks from the highest card down; otherwise it plays
+	/// With probability set by getRandom it walks from the highest card down; otherwise it plays
 	/// the lowest beating card, or only the highest card when checkPlayerNext says the next player
-	/// is close to going out. A rank-12 card is kept only when chekKillDeuce allows it.
+	/// is close to going out. A rank-12 card is kept only when checkKillDeuce allows it.
 	/// </summary>
 	protected static List<OfflineCard> getHighCard(List<OfflineCard> sortedCards, int rankTarget, int suitTarget, int aggression, int countCard = 0, OfflinePlayer actor = null) {
 		List<OfflineCard> result = new List<OfflineCard> ();
 			int count = sortedCards.Count;
-			if (getRamdom (countCard)) {
+			if (getRandom (countCard)) {
 				for (int i = count - 1; i >= 0; i--) { 
 					OfflineCard card = sortedCards [i];
 					if (card.getRank () > rankTarget || (card.getRank () == rankTarget && card.getSuit () > suitTarget)) {
@@ -243,7 +243,7 @@ public class OfflineBotUtils {
 						if (card.getRank () != 12) {
 							return result;
 						} else {
-							if (chekKillDeuce (sortedCards, rankTarget, suitTarget, aggression, countCard)) { 
+							if (checkKillDeuce (sortedCards, rankTarget, suitTarget, aggression, countCard)) { 
 								return result;
 							} else {
 								result = new List<OfflineCard> ();
@@ -269,7 +269,7 @@ public class OfflineBotUtils {
 							if (card.getRank () != 12) {
 								return result;
 							} else {
-								if (chekKillDeuce (sortedCards, rankTarget, suitTarget, aggression, countCard)) { 
+								if (checkKillDeuce (sortedCards, rankTarget, suitTarget, aggression, countCard)) { 
 									return result;
 								} else if (actor != null && actor.id == 0 && countCard < 8) {
 									return result;
@@ -349,14 +349,14 @@ public class OfflineBotUtils {
 					continue;
 				}
 			}
-			return getRsultFromAll (resultListAll, aggression);
+			return getResultFromAll (resultListAll, aggression);
 	}
 	
 	/// <summary>
 	/// Chance to return true by hand size: 1 card always, 2 cards 75%, 3 cards 50%, 4 cards 25%,
 	/// otherwise never.
 	/// </summary>
-	public static bool getRamdom(int countCard) {
+	public static bool getRandom(int countCard) {
 		if (countCard == 1) {
 			return true;
 		} else if (countCard == 2) {
@@ -375,7 +375,7 @@ public class OfflineBotUtils {
 		return false;
 	}
 	
-	protected static List<OfflineCard> getRsultFromAll(List<List<OfflineCard>> allList, int aggression) {
+	protected static List<OfflineCard> getResultFromAll(List<List<OfflineCard>> allList, int aggression) {
 			int total = allList.Count;
 			// Drawn before the empty check; Range(0, 0) returns 0 and is not used. A random
 			// candidate is picked only when there are more than 2 and aggression is at least 100;

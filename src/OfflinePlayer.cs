@@ -168,7 +168,7 @@ public class OfflinePlayer : MonoBehaviour
 
 	public void DealCard(OfflineCard cardObj)
 	{
-		cardObj.enableButon(false);
+		cardObj.enableButton(false);
 		this.grid.AddChild(cardObj.transform);
 		cardObj.showCard(!this.isBot);
 		if (this.customSort)
@@ -291,7 +291,7 @@ public class OfflinePlayer : MonoBehaviour
 		this.faultCardSprite.gameObject.SetActive(true);
 	}
 
-    public List<OfflineCard> genarateCardList(EvalueResult evalueResult, OfflinePlayer oldPlayer)
+    public List<OfflineCard> generateCardList(EvalueResult evalueResult, OfflinePlayer oldPlayer)
     {
         // Bot logic receives a copy so it can edit its list without touching this hand.
         return OfflineBotExecutes.getCards(name, new List<OfflineCard>(cardList), evalueResult, aggression, oldPlayer, this);
@@ -350,7 +350,7 @@ public class OfflinePlayer : MonoBehaviour
 		{
             foreach (OfflineCard cardObject in this.cardList)
 			{
-				cardObject.enableButon(!islock);
+				cardObject.enableButton(!islock);
 			}
 		}
 	}
@@ -445,7 +445,7 @@ public class OfflinePlayer : MonoBehaviour
     /// <summary>
     /// Re-lays the hand, so the cards' depths follow its order.
     /// </summary>
-    public void resetCardDept()
+    public void resetCardDepth()
     {
         this.grid.Reposition();
     }

@@ -11,11 +11,11 @@ using UnityEngine;
 /// </summary>
 public class OfflineTable : OfflineBaseTable
 {
-	private float BotThingkingTime = SPConstant.BotThingkingTime;
+	private float BotThinkingTime = SPConstant.BotThinkingTime;
 	private System.Random random = new System.Random();
 
 	[SerializeField]
-	public static bool AdsPostionHasChanged = false;
+	public static bool AdsPositionHasChanged = false;
 	[SerializeField]
 	private AudioClip dealStartCardClip;
 	private bool flagShowLeaderBoard = false;
@@ -29,7 +29,7 @@ public class OfflineTable : OfflineBaseTable
 	private bool notifyUpdatePos = false;
 	private int totalLose;
 	private bool isStarted = false;
-	private bool okTodeal;
+	private bool okToDeal;
 	public OfflineTable()
 	{
 	}
@@ -85,8 +85,8 @@ public class OfflineTable : OfflineBaseTable
 		totalLose = 0;
 		deck = new OfflineDeck(this);
 		potUIGrid = potObject.GetComponent<UIGrid>();
-		potUIGrid.onReposition = OnReposition1;
-		potTempUIGrid.onReposition = OnReposition2;
+		potUIGrid.onReposition = OnPotReposition;
+		potTempUIGrid.onReposition = OnPotTempReposition;
 		finishButton.gameObject.SetActive(true);
         playButton.gameObject.SetActive(false);
         passButton.gameObject.SetActive(false);
@@ -140,11 +140,11 @@ public class OfflineTable : OfflineBaseTable
 
 	private void ChangeAppPos()
 	{
-		OfflineTable.AdsPostionHasChanged = true;
+		OfflineTable.AdsPositionHasChanged = true;
 		this.notifyUpdatePos = true;
 	}
 
-	private void checkcard(List<OfflineCard> cardList, EvalueResult e)
+	private void checkCard(List<OfflineCard> cardList, EvalueResult e)
 	{
 		int count = cardList.Count;
 		// Hand type 0 with its last card at rank 12 marks a single deuce on the pot; type 5 with
@@ -159,7 +159,7 @@ public class OfflineTable : OfflineBaseTable
 		}
 		if ((e.getHandValueType() == 5) && (count == 6))
 		{
-			OfflineBaseTable.is3Sttaight = true;
+			OfflineBaseTable.is3Straight = true;
 		}
 		if (e.getHandValueType() == 3)
 		{
@@ -229,7 +229,7 @@ public class OfflineTable : OfflineBaseTable
 		if (isStarted) {
 			// Once started, Finish speeds bots up to near-zero thinking time so the hand plays out
 			// quickly; before that it starts the game.
-			BotThingkingTime = 0.001f;
+			BotThinkingTime = 0.001f;
 			finishButton.gameObject.SetActive (false);
 		} else {
 			StartGame ();
@@ -250,14 +250,14 @@ public class OfflineTable : OfflineBaseTable
 		if ((this.listWinner.Count > 0) && (this.hasTurnPlayers.Count == 1))
 		{
 			OfflinePlayer endUser = this.hasTurnPlayers[0];
-			OfflinePlayer bfEndUser = this.listWinner[this.listWinner.Count - 1];
+			OfflinePlayer lastFinisher = this.listWinner[this.listWinner.Count - 1];
             if (endUser.getCardList().Count > 0)
             {
-                int totalBunderShit = OfflineBotUtils.checkBunderShit(endUser.getCardList());
-                if (totalBunderShit > 0)
+                int totalPenalty = OfflineBotUtils.checkLeftoverPenalty(endUser.getCardList());
+                if (totalPenalty > 0)
                 {
-                    StartCoroutine(endUser.fault(totalBunderShit));
-                    StartCoroutine(bfEndUser.bonusScore(totalBunderShit));
+                    StartCoroutine(endUser.fault(totalPenalty));
+                    StartCoroutine(lastFinisher.bonusScore(totalPenalty));
                 }
                 yield return new WaitForSeconds(MainMenu.timeGameOver());
             }
@@ -307,7 +307,7 @@ public class OfflineTable : OfflineBaseTable
 			List<OfflineCard>.Enumerator enumerator;
 			OfflineCard card;
 			yield return new WaitForSeconds(startCardDelay);
-			this.okTodeal = true;
+			this.okToDeal = true;
 			if (loadedServer)
 			{
 				Sound.instance.play(this.dealStartCardClip);
@@ -329,17 +329,17 @@ public class OfflineTable : OfflineBaseTable
 				{
 					card = enumerator.Current;
 					card.pushStart();
-					card.enableButon(true);
+					card.enableButton(true);
 					card.displayCover(false);
 					yield return new WaitForSeconds(eachCardDelay);
 				}
 				startCardList.Sort(new CardCompare());
 				CardCompare.addIdPosition(startCardList);
-				ResetCardDept(startCardList, this.activePlayer[index].name);
-				activePlayer[index].resetCardDept();
+				ResetCardDepth(startCardList, this.activePlayer[index].name);
+				activePlayer[index].resetCardDepth();
 				if (!loadedServer && (index == (activePlayer.Length - 1)))
 				{
-					this.okTodeal = true;
+					this.okToDeal = true;
 				}
 				if (activePlayer[index] == actor)
 				{
@@ -418,7 +418,7 @@ public class OfflineTable : OfflineBaseTable
 		}
 	}
 
-	private void OnReposition(UIGrid potUIGrid, int padDeth)
+	private void OnReposition(UIGrid potUIGrid, int padDepth)
 	{
 		List<Transform> childList = potUIGrid.GetChildList();
 		for (int i = 0; i < childList.Count; i++)
@@ -426,21 +426,21 @@ public class OfflineTable : OfflineBaseTable
 			OfflineCard card = childList[i].GetComponent<OfflineCard>();
 			// Depth offset 100 marks the temporary pot grid, whose cards are reactivated; the main
 			// pot uses 0, so pot layers stack without depth clashes.
-			if (padDeth == 100)
+			if (padDepth == 100)
 			{
 				card.gameObject.SetActive(true);
 			}
 			card.transform.localScale = Vector3.one;
-			card.setDepth(padDeth + 1 + i);
+			card.setDepth(padDepth + 1 + i);
 		}
 	}
 
-	private void OnReposition1()
+	private void OnPotReposition()
 	{
 		OnReposition(potUIGrid, 0);
 	}
 
-	private void OnReposition2()
+	private void OnPotTempReposition()
 	{
 		OnReposition(potTempUIGrid, 100);
 	}
@@ -545,7 +545,7 @@ public class OfflineTable : OfflineBaseTable
 		// Only a score higher than any already posted this session is sent.
 		if (GameManager.Instance.Authenticated && (highestWinScore > this.mHighestPostedScore))
 		{
-			GameManager.Instance.PutScore(highestWinScore, SPConstant.LEADER_BOARD_HEIGHT_SCORE);
+			GameManager.Instance.PutScore(highestWinScore, SPConstant.LEADER_BOARD_HIGH_SCORE);
 			this.mHighestPostedScore = highestWinScore;
 		}
 		else
@@ -564,13 +564,13 @@ public class OfflineTable : OfflineBaseTable
 				// chance, and otherwise the bot passes.
 				if (card.getRank() == 12)
 				{
-					return actor.genarateCardList(evalueResult, hasFocusPlayer);
+					return actor.generateCardList(evalueResult, hasFocusPlayer);
 				}
 				else if (card.getRank() >= 10 && !haveTwo)
 				{
 					haveTwo = true;
 					if (UnityEngine.Random.value < 0.5f)
-						return actor.genarateCardList(evalueResult, hasFocusPlayer);
+						return actor.generateCardList(evalueResult, hasFocusPlayer);
 
 				}
 
@@ -583,7 +583,7 @@ public class OfflineTable : OfflineBaseTable
 		}
 
 
-		return actor.genarateCardList(evalueResult, hasFocusPlayer);
+		return actor.generateCardList(evalueResult, hasFocusPlayer);
 	}
 
 	public void removeCardToPlay(OfflineCard card)
@@ -631,7 +631,7 @@ public class OfflineTable : OfflineBaseTable
 			StartCoroutine(waitingForReset());
 			OfflineBaseTable.isDeuce = false;
 			OfflineBaseTable.is4Kind = false;
-			OfflineBaseTable.is3Sttaight = false;
+			OfflineBaseTable.is3Straight = false;
 		}
 		if (actor.IsPassTurn)
 		{
@@ -691,14 +691,14 @@ public class OfflineTable : OfflineBaseTable
 			}
 			OfflineBaseTable.isDeuce = false;
 			OfflineBaseTable.is4Kind = false;
-			OfflineBaseTable.is3Sttaight = false;
+			OfflineBaseTable.is3Straight = false;
 		}
 	}
 
 	/// <summary>
 	/// Each card of the sorted hand gets its depth in that order.
 	/// </summary>
-	private void ResetCardDept(List<OfflineCard> sortedCards, string playerName)
+	private void ResetCardDepth(List<OfflineCard> sortedCards, string playerName)
 	{
 		for (int i = 0; i < sortedCards.Count; i++)
 		{
@@ -745,11 +745,11 @@ public class OfflineTable : OfflineBaseTable
 		{
 			this.BackToMenu();
 		}
-		bool isAuthen = GameManager.Instance.Authenticating;
-		bool authened = GameManager.Instance.Authenticated;
-		if (!isAuthen)
+		bool authenticating = GameManager.Instance.Authenticating;
+		bool authenticated = GameManager.Instance.Authenticated;
+		if (!authenticating)
 		{
-			if (authened && flagShowLeaderBoard)
+			if (authenticated && flagShowLeaderBoard)
 			{
 				GameManager.Instance.ShowLeaderboardUI();
 				flagShowLeaderBoard = false;
@@ -769,7 +769,7 @@ public class OfflineTable : OfflineBaseTable
 
 	private IEnumerator waitAct()
 	{
-		yield return new WaitForSeconds(BotThingkingTime);
+		yield return new WaitForSeconds(BotThinkingTime);
 		// Bots and human turns share this path; only bots that are not auto-passing continue.
 		if (!actor.isBot || actor.autoPass)
 		{
@@ -782,14 +782,14 @@ public class OfflineTable : OfflineBaseTable
 			EvalueResult cardList2Result = HandEvaluator.getEvalueCard(cardToPlayList);
 			if (cardList2Result != null)
 			{
-				checkcard(cardToPlayList, cardList2Result);
+				checkCard(cardToPlayList, cardList2Result);
 			}
 			HandEvaluator.playerKillOrFault(evalueResult, cardList2Result, actor, hasFocusPlayer);
 			evalueResult = cardList2Result;
 			hasFocusPlayer = actor;
 			playToPot(cardToPlayList);
 			// After a play the bot's turn ends through passClick after a short delay.
-			yield return new WaitForSeconds(SPConstant.BotThingkingTime/2);
+			yield return new WaitForSeconds(SPConstant.BotThinkingTime/2);
 			endTurn(false);
 		}else
 			endTurn(true);

@@ -20,7 +20,7 @@ public class SPConstant
 	/// Bot delay in seconds; OfflineTable copies it per table and uses half of it before a bot's
 	/// pass.
 	/// </summary>
-	public static float BotThingkingTime = 1f;
+	public static float BotThinkingTime = 1f;
 	public static GoogleAnalyticsV4 gaV3;
 	public static List<OfflineSimpleCard> cardList1 = new List<OfflineSimpleCard>();
 	public static List<OfflineSimpleCard> cardList2 = new List<OfflineSimpleCard>();
@@ -36,7 +36,7 @@ public class SPConstant
 	public static string KEY_COUNT_CACHE = "count cache";
 	public static string KEY_MOST_PLAY = "keymostplay";
 	public static string KEY_MOST_WIN = "keymostwin";
-	public static string LEADER_BOARD_HEIGHT_SCORE = "YOUR_LEADERBOARD_HIGH_SCORE_ID";
+	public static string LEADER_BOARD_HIGH_SCORE = "YOUR_LEADERBOARD_HIGH_SCORE_ID";
 	public static string LEADER_BOARD_MOST_PLAY = "YOUR_LEADERBOARD_MOST_PLAY_ID";
 	public static string LEADER_BOARD_MOST_WIN = "YOUR_LEADERBOARD_MOST_WIN_ID";
 	public static Vector3 PLAYER_GRID_SCALE = new Vector3(1.6f, 1.7f, 1f);

@@ -54,7 +54,7 @@ public class TopPlayer
 		return listTopPlayer()[1];
 	}
 
-	public static int topMorechicken()
+	public static int topMoreChicken()
 	{
 		List<OfflinePlayer> list = listTopPlayer();
 		return list[0].score - list[3].score;

@@ -130,7 +130,7 @@ public class RulesTests : TableTest
 
 		List<OfflineCard> lead = OfflineBotExecutes.getCards("bot", Cards("3s 5h 8c Jd Ks"), null, 0, null, Seat(1));
 		Assert.True(HandEvaluator.checkValid(lead, null));
-		Assert.Equal("3s 4h 5c", Symbols(OfflineBotExecutes.RamdomMoreCar(Cards("3s 4h 5c 9d Ks"), 0, Seat(1))));
+		Assert.Equal("3s 4h 5c", Symbols(OfflineBotExecutes.RandomMoreCards(Cards("3s 4h 5c 9d Ks"), 0, Seat(1))));
 
 		// A pair of 2s is bombed by a run of four pairs or four of a kind of any rank.
 		EvalueResult twos = HandEvaluator.getEvalueCard(Cards("2s 2h"));
@@ -214,9 +214,9 @@ public class RulesTests : TableTest
 		Assert.Equal(3, c[0].hashCode());
 		Assert.Equal(new[] { 3, 4, 13, 15, 2 }, c.ConvertAll(x => x.getScore()));
 		Assert.Equal("A-d", c[3].toString());
-		c[0].convertJackpot("7-2");
+		c[0].convertStringNumber("7-2");
 		Assert.Equal("Td", c[0].toCacheString());
-		c[0].convertJackpot("x-1");
+		c[0].convertStringNumber("x-1");
 		Assert.Equal("Td", c[0].toCacheString());
 		Assert.Equal(-1, OfflineBaseCard.GetRankBySymbol("X"));
 		List<OfflineSimpleCard> parsed = OfflineSimpleCard.parser("3s, Th");
@@ -255,7 +255,7 @@ public class RulesTests : TableTest
 		Assert.Same(Seat(2), TopPlayer.chickenPlayer());
 		Assert.Same(Seat(1), TopPlayer.topBotPlayer());
 		Assert.Equal(-9, TopPlayer.moreTopBot());
-		Assert.Equal(16, TopPlayer.topMorechicken());
+		Assert.Equal(16, TopPlayer.topMoreChicken());
 	}
 
 	[Fact]

@@ -169,7 +169,7 @@ public class TableJobsTests : TableTest
 			return PersonCanAct();
 		});
 		Assert.Equal(new[] { 0, 1, 1, 1 }, acts);
-		Assert.True(firstAct - played >= SPConstant.BotThingkingTime);
+		Assert.True(firstAct - played >= SPConstant.BotThinkingTime);
 	}
 
 	[Fact]
@@ -204,13 +204,13 @@ public class TableJobsTests : TableTest
 
 		StepUntil(() => Scenes.scoreBoard.activeSelf);
 		OfflinePlayer loser = Enumerable.Range(1, 3).Select(Seat).Single(p => p.getCardList().Count > 0);
-		int penalty = OfflineBotUtils.checkBunderShit(new List<OfflineCard>(loser.getCardList()));
+		int penalty = OfflineBotUtils.checkLeftoverPenalty(new List<OfflineCard>(loser.getCardList()));
 		Assert.Equal(-penalty, loser.score);
 		Assert.Equal(0, Enumerable.Range(1, 3).Select(Seat).Sum(p => p.score));
 		Assert.False(PlayerPrefs.HasKey("p1-info"));
 		Assert.Equal(5, PlayerPrefs.GetInt(SPConstant.KEY_MOST_PLAY));
 		Assert.Equal(5, GameManager.Instance.GetScore(SPConstant.LEADER_BOARD_MOST_PLAY));
-		Assert.Equal(MAX, GameManager.Instance.GetScore(SPConstant.LEADER_BOARD_HEIGHT_SCORE));
+		Assert.Equal(MAX, GameManager.Instance.GetScore(SPConstant.LEADER_BOARD_HIGH_SCORE));
 		Assert.Contains("interstitial", Heyzap.HeyzapAds.shown);
 
 		Program.Settle();

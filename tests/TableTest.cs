@@ -30,7 +30,7 @@ public abstract class TableTest : IDisposable
 		SPConstant.cardList4.Clear();
 		OfflineBaseTable.isDeuce = false;
 		OfflineBaseTable.is4Kind = false;
-		OfflineBaseTable.is3Sttaight = false;
+		OfflineBaseTable.is3Straight = false;
 		NGUITools.soundVolume = 1f;
 		NGUITools.playedClips.Clear();
 		Heyzap.HeyzapAds.shown.Clear();

@@ -18,7 +18,7 @@ namespace SouthernPoker
         /// getScore depends on.
         /// </summary>
         protected static string[]
-        RANK_TEXTUTE_SYMBOLS = { "3", "4", "5", "6", "7", "8", "9", "10", "11", "12", "13", "1", "2" };
+        RANK_TEXTURE_SYMBOLS = { "3", "4", "5", "6", "7", "8", "9", "10", "11", "12", "13", "1", "2" };
 
         public static string[]
         RANK_SYMBOLS = { "3", "4", "5", "6", "7", "8", "9", "T", "J", "Q", "K", "A", "2" };
@@ -79,7 +79,7 @@ namespace SouthernPoker
         /// number, the exception is logged and the card keeps its old rank and suit. The parsed
         /// values are not range-checked.
         /// </summary>
-        public void convertJackpot(string str)
+        public void convertStringNumber(string str)
         {
             char[] delimiterChars = { '-' };
             string[] strs = str.Split(delimiterChars);
@@ -126,7 +126,7 @@ namespace SouthernPoker
         /// </summary>
         public int getScore()
         {
-            string value = RANK_TEXTUTE_SYMBOLS[rank];
+            string value = RANK_TEXTURE_SYMBOLS[rank];
             if (value.Equals("1"))
                 value = "15";
             return int.Parse(value);

@@ -13,7 +13,7 @@ namespace SouthernPoker
         /// <summary>
         /// Counts the cards of rank 12 in the list. Returns 0 for an empty list.
         /// </summary>
-        public static int CountDeuCe(List<OfflineCard> sortedCards)
+        public static int CountDeuce(List<OfflineCard> sortedCards)
         {
             int num = 0;
             for (int i = 0; i < sortedCards.Count; i++)
@@ -140,7 +140,7 @@ namespace SouthernPoker
                         }
                     case 5:
                         {
-                            return (straighTwoPairExecute(sortedCards, simpleCards, aggression, actor, oldPlayer));
+                            return (straightTwoPairExecute(sortedCards, simpleCards, aggression, actor, oldPlayer));
                         }
 
 
@@ -456,7 +456,7 @@ namespace SouthernPoker
         /// aggression is at least 150. Otherwise it is set aside before the next search. If
         /// everything is set aside, the first card of the original hand is led.
         /// </summary>
-        public static List<OfflineCard> RamdomMoreCar(List<OfflineCard> sortedCards, int aggression, OfflinePlayer actor)
+        public static List<OfflineCard> RandomMoreCards(List<OfflineCard> sortedCards, int aggression, OfflinePlayer actor)
         {
             int num = sortedCards.Count;
             List<OfflineCard> list = new List<OfflineCard>();
@@ -578,7 +578,7 @@ namespace SouthernPoker
                 if (sortedCards.Count > 0)
                 {
                     list.Clear();
-                    int deuceCard = CountDeuCe(sortedCards);
+                    int deuceCard = CountDeuce(sortedCards);
                     // When the leftovers are two or more rank-12 cards plus at most one other
                     // card, all the rank-12 cards are led together.
                     if (deuceCard > 1 && sortedCards.Count - deuceCard < 2)
@@ -640,16 +640,16 @@ namespace SouthernPoker
 
         /// <summary>
         /// Opening lead that prefers a loose single: combination cards are stripped and a single is
-        /// chosen from what remains. It defers to RamdomMoreCar on the full copied hand when one
+        /// chosen from what remains. It defers to RandomMoreCards on the full copied hand when one
         /// loose card remains, or when the loose cards excluding rank 12 number at most one.
         /// </summary>
-        public static List<OfflineCard> RamdomOneCard(List<OfflineCard> sortedCards, int aggression, OfflinePlayer actor)
+        public static List<OfflineCard> RandomOneCard(List<OfflineCard> sortedCards, int aggression, OfflinePlayer actor)
         {
             int count = sortedCards.Count;
             List<OfflineCard> copyslist = new List<OfflineCard>();
 
 
-            // The copy preserves the full hand for the RamdomMoreCar fallbacks, because
+            // The copy preserves the full hand for the RandomMoreCards fallbacks, because
             // sortedCards is mutated below.
             foreach (OfflineCard c in sortedCards)
             {
@@ -732,7 +732,7 @@ namespace SouthernPoker
 
                         if (sortedCards.Count == 1)
                         {
-                            return (RamdomMoreCar(copyslist, aggression, actor));
+                            return (RandomMoreCards(copyslist, aggression, actor));
                         }
                         if (sortedCards.Count == 2)
                         {
@@ -740,7 +740,7 @@ namespace SouthernPoker
                         }
                     }
                 }
-                if (sortedCards.Count - CountDeuCe(sortedCards) > 1)
+                if (sortedCards.Count - CountDeuce(sortedCards) > 1)
                 {
 
                     return (minlist);
@@ -748,7 +748,7 @@ namespace SouthernPoker
 
 
             }
-            return (RamdomMoreCar(copyslist, aggression, actor));
+            return (RandomMoreCards(copyslist, aggression, actor));
         }
         /// <summary>
         /// Leads a single card about 70% of the time and a multi-card play about 30% of the time.
@@ -759,11 +759,11 @@ namespace SouthernPoker
             if (rd > 0.3f)
             {
 
-                return RamdomOneCard(sortedCards, aggression, actor);
+                return RandomOneCard(sortedCards, aggression, actor);
             }
             else
             {
-                return RamdomMoreCar(sortedCards, aggression, actor);
+                return RandomMoreCards(sortedCards, aggression, actor);
             }
 
         }
@@ -771,7 +771,7 @@ namespace SouthernPoker
         /// Beats a run of pairs. A run of four pairs (eight cards) is tried first. Against six
         /// cards, four of a kind is tried next. Then a higher run of three pairs is tried.
         /// </summary>
-        public static List<OfflineCard> straighTwoPairExecute(List<OfflineCard> sortedCards, OfflineSimpleCard[] simpleCards, int aggression, OfflinePlayer actor, OfflinePlayer oldPlayer)
+        public static List<OfflineCard> straightTwoPairExecute(List<OfflineCard> sortedCards, OfflineSimpleCard[] simpleCards, int aggression, OfflinePlayer actor, OfflinePlayer oldPlayer)
         {
             int num = sortedCards.Count;
             int num2 = simpleCards.Length;

@@ -59,7 +59,7 @@ namespace SouthernPoker
 			this.colorTint (cover ? Color.gray : Color.white);
 		}
 
-		public void enableButon (bool enable)
+		public void enableButton (bool enable)
 		{
 			try {
 				transform.GetComponent<BoxCollider2D> ().enabled = enable;
@@ -81,7 +81,7 @@ namespace SouthernPoker
 		public void goToPot (AudioClip goToPotClip)
 		{
 			NGUITools.PlaySound (goToPotClip);
-			enableButon (false);
+			enableButton (false);
 			this.transform.parent = parentPot;
 			this.transform.localScale = Vector3.one; 
 			this.transform.localPosition = Vector3.zero;
@@ -100,7 +100,7 @@ namespace SouthernPoker
 		public void init (Transform parentPot, int suit, int rank)
 		{
 			init (suit, rank);
-			front.spriteName = OfflineBaseCard.SUIT_TEXTURE_SYMBOLS [suit] + "_" + OfflineBaseCard.RANK_TEXTUTE_SYMBOLS [rank];
+			front.spriteName = OfflineBaseCard.SUIT_TEXTURE_SYMBOLS [suit] + "_" + OfflineBaseCard.RANK_TEXTURE_SYMBOLS [rank];
 			this.parentPot = parentPot;
 			reset ();
 		}
@@ -153,7 +153,7 @@ namespace SouthernPoker
 			this.colorTint (Color.white);
 			this.gameObject.SetActive (true);
 			this.showCard (false);
-			this.enableButon (false);
+			this.enableButton (false);
 			this.transform.parent = parentPot;
 			this.transform.localScale = Vector3.one;
 			this.transform.localPosition = Vector3.zero;
