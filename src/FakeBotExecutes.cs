@@ -23,7 +23,7 @@ public class FakeBotExecutes
                 {
                     OfflineCard card = sortedCards[j];
                     // Rank 12 never extends a run, so any straight stops below it.
-                    if (card.getRank() != 12 && card.getRank() == tmpRank + 1)
+                    if (card.getRank() != OfflineBaseCard.DEUCE && card.getRank() == tmpRank + 1)
                     {
                         result.Add(card);
                         tmpRank = card.getRank();
@@ -89,7 +89,7 @@ public class FakeBotExecutes
         {
             card = sortedCards[i];
             // Rank 12 cards never count toward a group, so they always reset the run.
-            if (card.getRank() == tmpRank && card.getRank() != 12)
+            if (card.getRank() == tmpRank && card.getRank() != OfflineBaseCard.DEUCE)
             {
                 result.Add(card);
                 if (result.Count == totalOfKind)

@@ -39,7 +39,7 @@ public class HandEvaluator
 
         tmp = findFourOfKind(sortedCards);
         // Four of a kind counts only when its rank is 0 or 12.
-        if (tmp.Count == 4 && (tmp[0].getRank() == 12 || tmp[0].getRank() == 0))
+        if (tmp.Count == 4 && (tmp[0].getRank() == OfflineBaseCard.DEUCE || tmp[0].getRank() == OfflineBaseCard.THREE))
         {
             Debug.Log("check win: Tu quy 3 va tu quy 2");
             return tmp;
@@ -88,11 +88,11 @@ public class HandEvaluator
 
 
         return (handValueType == prevHandValueType && total1 == total2 && (cTemp.getRank() > sTemp.getRank() || (cTemp.getRank() == sTemp.getRank() && cTemp.getSuit() > sTemp.getSuit())))
-               || (prevHandValueType == 0 && handValueType == 0 && cTemp.getRank() == sTemp.getRank() && (cTemp.getSuit() > sTemp.getSuit()))
-               || (prevHandValueType == 0 && sTemp.getRank() == 12 && (handValueType == 5 || handValueType == 3))
-               || (prevHandValueType == 1 && sTemp.getRank() == 12 && (handValueType == 5 && total2 == 8 || handValueType == 3))
-               || (prevHandValueType == 5 && total1 == 6 && (handValueType == 3 || (handValueType == 5 && total2 == 8)))
-               || (prevHandValueType == 3 && handValueType == 5 && total2 == 8);
+               || (prevHandValueType == HandValueType.HIGH_CARD && handValueType == HandValueType.HIGH_CARD && cTemp.getRank() == sTemp.getRank() && (cTemp.getSuit() > sTemp.getSuit()))
+               || (prevHandValueType == HandValueType.HIGH_CARD && sTemp.getRank() == OfflineBaseCard.DEUCE && (handValueType == HandValueType.STRAIGHT_TWO_PAIR || handValueType == HandValueType.FOUR_OF_A_KIND))
+               || (prevHandValueType == HandValueType.ONE_PAIR && sTemp.getRank() == OfflineBaseCard.DEUCE && (handValueType == HandValueType.STRAIGHT_TWO_PAIR && total2 == 8 || handValueType == HandValueType.FOUR_OF_A_KIND))
+               || (prevHandValueType == HandValueType.STRAIGHT_TWO_PAIR && total1 == 6 && (handValueType == HandValueType.FOUR_OF_A_KIND || (handValueType == HandValueType.STRAIGHT_TWO_PAIR && total2 == 8)))
+               || (prevHandValueType == HandValueType.FOUR_OF_A_KIND && handValueType == HandValueType.STRAIGHT_TWO_PAIR && total2 == 8);
     }
 
     /// <summary>
@@ -176,7 +176,7 @@ public class HandEvaluator
                 for (int j = i + 1; j < total; j++)
                 {
                     OfflineCard card = sortedCards[j];
-                    if (card.getRank() != 12 && card.getRank() == tmpRank + 1)
+                    if (card.getRank() != OfflineBaseCard.DEUCE && card.getRank() == tmpRank + 1)
                     {
                         result.Add(card);
                         tmpRank = card.getRank();
@@ -233,7 +233,7 @@ public class HandEvaluator
                 else if (totalKindHasInSeq >= 2)
                 {
                     totalKindHasInSeq = 0;
-                    if (c.getRank() != 12 && c.getRank() - tmpRank1 == 1)
+                    if (c.getRank() != OfflineBaseCard.DEUCE && c.getRank() - tmpRank1 == 1)
                     {
                         totalKindHasInSeq++;
                         tmpRank1 = c.getRank();
@@ -281,7 +281,7 @@ public class HandEvaluator
                     return result;
                 }
                 totalKindHasInSeq = 0;
-                if (c.getRank() == 12 || c.getRank() - tmpRank1 != 1 || currentTotal >= currentTotalKindCount * 2)
+                if (c.getRank() == OfflineBaseCard.DEUCE || c.getRank() - tmpRank1 != 1 || currentTotal >= currentTotalKindCount * 2)
                 {
                     return result;
                 }
@@ -311,7 +311,7 @@ public class HandEvaluator
         switch (total)
         {
             case 1:
-                return new EvalueResult(0, sortedCards);
+                return new EvalueResult(HandValueType.HIGH_CARD, sortedCards);
             case 2:
                 {
                     OfflineCard c1 = sortedCards[0];
@@ -319,7 +319,7 @@ public class HandEvaluator
 
                     if (c1.getRank() == c2.getRank())
                     {
-                        return new EvalueResult(1, sortedCards);
+                        return new EvalueResult(HandValueType.ONE_PAIR, sortedCards);
                     }
                     break;
                 }
@@ -330,12 +330,12 @@ public class HandEvaluator
                     OfflineCard c2 = sortedCards[2];
                     if (c1.getRank() == c2.getRank())
                     {
-                        return new EvalueResult(2, sortedCards);
+                        return new EvalueResult(HandValueType.THREE_OF_A_KIND, sortedCards);
                     }
                     List<OfflineCard> tmp312 = findStraight(sortedCards);
                     if (tmp312 != null && tmp312.Count == total)
                     {
-                        return new EvalueResult(4, sortedCards);
+                        return new EvalueResult(HandValueType.STRAIGHT, sortedCards);
                     }
                     break;
                 }
@@ -345,12 +345,12 @@ public class HandEvaluator
                     OfflineCard c4 = sortedCards[3];
                     if (c1.getRank() == c4.getRank())
                     {
-                        return new EvalueResult(3, sortedCards);
+                        return new EvalueResult(HandValueType.FOUR_OF_A_KIND, sortedCards);
                     }
                     List<OfflineCard> tmp4 = findStraight(sortedCards);
                     if (tmp4 != null && tmp4.Count == total)
                     {
-                        return new EvalueResult(4, sortedCards);
+                        return new EvalueResult(HandValueType.STRAIGHT, sortedCards);
                     }
                     break;
                 }
@@ -360,12 +360,12 @@ public class HandEvaluator
                     if (tmp != null && tmp.Count == total)
                     {
                         // A twelve-card straight gets its own type 6.
-                        return new EvalueResult(total == 12 ? 6 : 4, sortedCards);
+                        return new EvalueResult(total == 12 ? HandValueType.TWELVE_CARD_STRAIGHT : HandValueType.STRAIGHT, sortedCards);
                     }
                     List<OfflineCard> tmp2 = findStraightTwoPair(sortedCards);
                     if (tmp2 != null && tmp2.Count == total)
                     {
-                        return new EvalueResult(5, sortedCards);
+                        return new EvalueResult(HandValueType.STRAIGHT_TWO_PAIR, sortedCards);
                     }
                     break;
                 }
@@ -390,8 +390,8 @@ public class HandEvaluator
             int total1 = e.getSimpleCards().Length;
             OfflineSimpleCard s1 = e.getSimpleCards()[total1 - 1];
             if (
-                prevHandValueType == 0 && s1.getRank() == 12
-                && (handValueType2 == 5 || handValueType2 == 3)
+                prevHandValueType == HandValueType.HIGH_CARD && s1.getRank() == OfflineBaseCard.DEUCE
+                && (handValueType2 == HandValueType.STRAIGHT_TWO_PAIR || handValueType2 == HandValueType.FOUR_OF_A_KIND)
                 )
             {
                 if (oldPlayer.getCardList().Count > 0)
@@ -400,10 +400,10 @@ public class HandEvaluator
                     oldPlayer.FailKillDeuce();
                 }
             }
-            if (prevHandValueType == 1 && s1.getRank() == 12
+            if (prevHandValueType == HandValueType.ONE_PAIR && s1.getRank() == OfflineBaseCard.DEUCE
                 && (
-                    (handValueType2 == 5 && total2 == 8) ||
-                    handValueType2 == 3)
+                    (handValueType2 == HandValueType.STRAIGHT_TWO_PAIR && total2 == 8) ||
+                    handValueType2 == HandValueType.FOUR_OF_A_KIND)
                 )
             {
                 if (oldPlayer.getCardList().Count > 0)
@@ -413,9 +413,9 @@ public class HandEvaluator
                 }
             }
 
-            if (prevHandValueType == 5 && total1 == 6
-                && (handValueType2 == 3 ||
-                    (handValueType2 == 5 && total2 == 8))
+            if (prevHandValueType == HandValueType.STRAIGHT_TWO_PAIR && total1 == 6
+                && (handValueType2 == HandValueType.FOUR_OF_A_KIND ||
+                    (handValueType2 == HandValueType.STRAIGHT_TWO_PAIR && total2 == 8))
                 )
             {
                 if (oldPlayer.getCardList().Count > 0)
@@ -425,13 +425,13 @@ public class HandEvaluator
                 }
             }
             if (
-            (prevHandValueType == 3 && handValueType2 == 3 && oldPlayer.getCardList().Count > 0 && OfflineBaseTable.isDeuce))
+            (prevHandValueType == HandValueType.FOUR_OF_A_KIND && handValueType2 == HandValueType.FOUR_OF_A_KIND && oldPlayer.getCardList().Count > 0 && OfflineBaseTable.isDeuce))
             {
                 actor.KillFourDeuce();
                 oldPlayer.FailKillFourDeuce();
             }
 
-            if (prevHandValueType == 3 && handValueType2 == 5 && total2 == 8 && oldPlayer.getCardList().Count > 0)
+            if (prevHandValueType == HandValueType.FOUR_OF_A_KIND && handValueType2 == HandValueType.STRAIGHT_TWO_PAIR && total2 == 8 && oldPlayer.getCardList().Count > 0)
             {
                 actor.KillFourDeuce();
                 oldPlayer.FailKillFourDeuce();

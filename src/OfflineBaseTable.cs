@@ -173,7 +173,7 @@ public class OfflineBaseTable : MonoBehaviour
     {
         // Cards per hand: 4 players give 13 each, and 3 players give 17 each with 1 card left in
         // the deck.
-        int num = 52 / this.activePlayer.Length;
+        int num = OfflineDeck.NO_OF_CARDS / this.activePlayer.Length;
         // Preset hands are switched off when all four preset lists are empty.
         if (SPConstant.cardList1.Count == 0 && SPConstant.cardList2.Count == 0 && SPConstant.cardList3.Count == 0 && SPConstant.cardList4.Count == 0)
         {

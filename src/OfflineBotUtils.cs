@@ -19,7 +19,7 @@ public class OfflineBotUtils {
 		
 		int s = 0;
 		foreach (OfflineCard item in sortedCardsLoser) {
-			if (item.getRank() == 12) {
+			if (item.getRank() == OfflineBaseCard.DEUCE) {
 				if (isBlack(item)) {
 					s++;
 				} else {
@@ -80,7 +80,7 @@ public class OfflineBotUtils {
 		int deuce = 0;
 		int count = sortedCards.Count;
 		for (int i = 0; i < count; i++) {
-			if (sortedCards [i].getRank () == 12) {
+			if (sortedCards [i].getRank () == OfflineBaseCard.DEUCE) {
 				deuce++;
 				if (deuce > 1) {
 					deuce++;
@@ -140,7 +140,7 @@ public class OfflineBotUtils {
 					break;
 				}
 				OfflineCard card = sortedCards [j];
-				if (card.getRank () != 12 && card.getRank () == currentRank + 1) {
+				if (card.getRank () != OfflineBaseCard.DEUCE && card.getRank () == currentRank + 1) {
 					tempLst.Add (card);
 					currentRank = card.getRank ();
 				} else if (card.getRank () == currentRank) {
@@ -188,7 +188,7 @@ public class OfflineBotUtils {
 			
 			for (int i = 1; i < cardCnt; i++) {
 				OfflineCard card = sortedCards [i];
-				if (card.getRank () == currentRank && card.getRank () != 12) {
+				if (card.getRank () == currentRank && card.getRank () != OfflineBaseCard.DEUCE) {
 					result.Add (card);
 				} else {
 					result.Clear ();
@@ -203,7 +203,7 @@ public class OfflineBotUtils {
 					List<OfflineCard> tempCard02 = new List<OfflineCard> ();
 					for (int j = i + 1; j < sortedCards.Count; j++) {
 						card = sortedCards [j];
-						if (card.getRank () == currentRank && card.getRank () != 12) {
+						if (card.getRank () == currentRank && card.getRank () != OfflineBaseCard.DEUCE) {
 							tempCard02.Add (card);
 							if (tempCard02.Count == 2) {
 								currentRank++;
@@ -240,7 +240,7 @@ public class OfflineBotUtils {
 					OfflineCard card = sortedCards [i];
 					if (card.getRank () > rankTarget || (card.getRank () == rankTarget && card.getSuit () > suitTarget)) {
 						result.Add (card);
-						if (card.getRank () != 12) {
+						if (card.getRank () != OfflineBaseCard.DEUCE) {
 							return result;
 						} else {
 							if (checkKillDeuce (sortedCards, rankTarget, suitTarget, aggression, countCard)) { 
@@ -252,7 +252,7 @@ public class OfflineBotUtils {
 					} else {
 						// When the first card that fails to beat the target is reached, the card
 						// just above it is the lowest one that beats it, unless it is a refused 2.
-						if (i < count - 1 && sortedCards [i + 1].getRank () != 12) {
+						if (i < count - 1 && sortedCards [i + 1].getRank () != OfflineBaseCard.DEUCE) {
 							result.Add (sortedCards [i + 1]);
 							return result;
 						} else {
@@ -266,7 +266,7 @@ public class OfflineBotUtils {
 						OfflineCard card = sortedCards [i];
 						if (card.getRank () > rankTarget || (card.getRank () == rankTarget && card.getSuit () > suitTarget)) {
 							result.Add (card);
-							if (card.getRank () != 12) {
+							if (card.getRank () != OfflineBaseCard.DEUCE) {
 								return result;
 							} else {
 								if (checkKillDeuce (sortedCards, rankTarget, suitTarget, aggression, countCard)) { 
@@ -321,7 +321,7 @@ public class OfflineBotUtils {
 				OfflineCard item = sortedCards [i];
 				// When more than 5 cards are held and aggression is below 150, rank-12 cards are
 				// skipped and break any group in progress, unless isDeuce is set.
-				if (countList > 5 && item.getRank () == 12 && !isDeuce && aggression < 150) {
+				if (countList > 5 && item.getRank () == OfflineBaseCard.DEUCE && !isDeuce && aggression < 150) {
 					result.Clear ();
 					currentRank = item.getRank ();
 					continue;
@@ -393,7 +393,7 @@ public class OfflineBotUtils {
 	public static OfflineCard getThreeSpade(List<OfflineCard> list) {
 			foreach (OfflineCard card in list) {
 				// Rank 0 with suit 0 is the card this helper looks for.
-				if (card.getRank () == 0 && card.getSuit () == 0) {
+				if (card.getRank () == OfflineBaseCard.THREE && card.getSuit () == OfflineBaseCard.SPADES) {
 					return card;
 				}
 			}
@@ -434,7 +434,7 @@ public class OfflineBotUtils {
 	/*------------------------public static---------------------------------*/
 	public static bool isBlack(OfflineCard card) {
 		// Suits 0 and 1 count as black.
-		if (card.getSuit () == 0 || card.getSuit () == 1) {
+		if (card.getSuit () == OfflineBaseCard.SPADES || card.getSuit () == OfflineBaseCard.CLUBS) {
 			return true;
 		} else {
 			return false;
@@ -458,7 +458,7 @@ public class OfflineBotUtils {
 				int currentRank = sortedCards [i].getRank ();
 				for (int j = i + 1; j < countList; j++) { 
 					OfflineCard card = sortedCards [j];
-					if (card.getRank () != 12 && card.getRank () == currentRank + 1) {
+					if (card.getRank () != OfflineBaseCard.DEUCE && card.getRank () == currentRank + 1) {
 						result.Add (card);
 						currentRank = card.getRank ();
 					} else if (card.getRank () != currentRank) {
@@ -492,7 +492,7 @@ public class OfflineBotUtils {
 			
 			for (int i = 1; i < countList; i++) { 
 				OfflineCard item = sortedCards [i];
-				if (item.getRank () == currentRank && currentRank >= rankTarget && item.getRank () != 12) {
+				if (item.getRank () == currentRank && currentRank >= rankTarget && item.getRank () != OfflineBaseCard.DEUCE) {
 					result.Add (item);
 					if (result.Count == totalOfKind) { 
 						resultCnt++;

@@ -149,19 +149,19 @@ public class OfflineTable : OfflineBaseTable
 		int count = cardList.Count;
 		// Hand type 0 with its last card at rank 12 marks a single deuce on the pot; type 5 with
 		// six cards and type 3 set the other flags that rotateActor clears each round.
-		if (e.getHandValueType() == 0)
+		if (e.getHandValueType() == HandValueType.HIGH_CARD)
 		{
 			OfflineCard card = cardList[count - 1];
-			if (card.getRank() == 12)
+			if (card.getRank() == OfflineBaseCard.DEUCE)
 			{
 				OfflineBaseTable.isDeuce = true;
 			}
 		}
-		if ((e.getHandValueType() == 5) && (count == 6))
+		if ((e.getHandValueType() == HandValueType.STRAIGHT_TWO_PAIR) && (count == 6))
 		{
 			OfflineBaseTable.is3Straight = true;
 		}
-		if (e.getHandValueType() == 3)
+		if (e.getHandValueType() == HandValueType.FOUR_OF_A_KIND)
 		{
 			OfflineBaseTable.is4Kind = true;
 		}
@@ -560,13 +560,13 @@ public class OfflineTable : OfflineBaseTable
 			bool haveTwo = false;
 			foreach (OfflineSimpleCard card in array)
 			{
-				// A deuce on the pot always lets the bot answer; a rank 10 or above gives a 50%
+				// A deuce on the pot always lets the bot answer; a king or above gives a 50%
 				// chance, and otherwise the bot passes.
-				if (card.getRank() == 12)
+				if (card.getRank() == OfflineBaseCard.DEUCE)
 				{
 					return actor.generateCardList(evalueResult, hasFocusPlayer);
 				}
-				else if (card.getRank() >= 10 && !haveTwo)
+				else if (card.getRank() >= OfflineBaseCard.KING && !haveTwo)
 				{
 					haveTwo = true;
 					if (UnityEngine.Random.value < 0.5f)
@@ -641,7 +641,7 @@ public class OfflineTable : OfflineBaseTable
                 // A player who passed may still act if the pot is a deuce, a pair of deuces or a
                 // type-5 hand and they hold a straight of pairs that can cut it; otherwise the
                 // turn skips ahead recursively.
-                if ((evalueResult.getHandValueType() == 0 && evalueResult.getSimpleCards()[0].getRank() == 12) || (evalueResult.getHandValueType() == 1 && evalueResult.getSimpleCards()[0].getRank() == 12) || (evalueResult.getHandValueType() == 5))
+                if ((evalueResult.getHandValueType() == HandValueType.HIGH_CARD && evalueResult.getSimpleCards()[0].getRank() == OfflineBaseCard.DEUCE) || (evalueResult.getHandValueType() == HandValueType.ONE_PAIR && evalueResult.getSimpleCards()[0].getRank() == OfflineBaseCard.DEUCE) || (evalueResult.getHandValueType() == HandValueType.STRAIGHT_TWO_PAIR))
                 {
                     List<OfflineCard> cards = actor.getCardListDeep();
                     cards.Sort(new CardCompare());

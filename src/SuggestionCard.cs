@@ -41,7 +41,7 @@ public class SuggestionCard
 					}
 					OfflineCard offlineCard = sortedCards[k];
 					// Rank 12 never extends a run, so a run can't end on it.
-					if (offlineCard.getRank() != 12 && offlineCard.getRank() == j + 1)
+					if (offlineCard.getRank() != OfflineBaseCard.DEUCE && offlineCard.getRank() == j + 1)
 					{
 						list.Add(offlineCard);
 						j = offlineCard.getRank();
@@ -98,7 +98,7 @@ public class SuggestionCard
 		for (int i = 1; i < count; i++)
 		{
 			item = sortedCards[i];
-			if (item.getRank() == num2 && item.getRank() != 12)
+			if (item.getRank() == num2 && item.getRank() != OfflineBaseCard.DEUCE)
 			{
 				list.Add(item);
 			}
@@ -121,7 +121,7 @@ public class SuggestionCard
 			for (int j = i + 1; j < count; j++)
 			{
 				item = sortedCards[j];
-				if (item.getRank() == num2 && item.getRank() != 12)
+				if (item.getRank() == num2 && item.getRank() != OfflineBaseCard.DEUCE)
 				{
 					list2.Add(item);
 					if (list2.Count == 2)
@@ -165,7 +165,7 @@ public class SuggestionCard
 		int suit = offlineSimpleCard.getSuit();
 		// A single rank 12 can also be beaten by three consecutive pairs or four of a kind, with
 		// no target to beat.
-		if (handValueType == 0 && rank == 12)
+		if (handValueType == HandValueType.HIGH_CARD && rank == OfflineBaseCard.DEUCE)
 		{
 			result = findStraightTwoPair(sortedCards, cardSelected, -1, -1, 3);
 			if (result.Count == 0)
@@ -173,11 +173,11 @@ public class SuggestionCard
 				result = getOnOfKind(sortedCards, cardSelected, -1, -1, 4);
 			}
 		}
-		else if (handValueType == 1)
+		else if (handValueType == HandValueType.ONE_PAIR)
 		{
 			result = getOnOfKind(sortedCards, cardSelected, rank, suit, 2);
 			// A pair of rank 12 can also be beaten by four consecutive pairs or four of a kind.
-			if (result.Count == 0 && rank == 12)
+			if (result.Count == 0 && rank == OfflineBaseCard.DEUCE)
 			{
 				result = findStraightTwoPair(sortedCards, cardSelected, -1, -1, 4);
 				if (result.Count == 0)
@@ -186,11 +186,11 @@ public class SuggestionCard
 				}
 			}
 		}
-		else if (handValueType == 2)
+		else if (handValueType == HandValueType.THREE_OF_A_KIND)
 		{
 			result = getOnOfKind(sortedCards, cardSelected, rank, suit, 3);
 		}
-		else if (handValueType == 3)
+		else if (handValueType == HandValueType.FOUR_OF_A_KIND)
 		{
 			result = getOnOfKind(sortedCards, cardSelected, rank, suit, 4);
 			if (result.Count == 0)
@@ -198,11 +198,11 @@ public class SuggestionCard
 				result = findStraightTwoPair(sortedCards, cardSelected, -1, -1, 4);
 			}
 		}
-		else if (handValueType == 4)
+		else if (handValueType == HandValueType.STRAIGHT)
 		{
 			result = findStraight(sortedCards, cardSelected, evalueResult.getSimpleCards());
 		}
-		else if (handValueType == 5)
+		else if (handValueType == HandValueType.STRAIGHT_TWO_PAIR)
 		{
 			result = findStraightTwoPair(sortedCards, cardSelected, rank, suit, evalueResult.getSimpleCards().Length / 2);
 			// Three consecutive pairs can also be beaten by four of a kind.
@@ -261,7 +261,7 @@ public class SuggestionCard
 	{
 		foreach (OfflineCard item in list)
 		{
-			if (item.getRank() == 0 && item.getSuit() == 0)
+			if (item.getRank() == OfflineBaseCard.THREE && item.getSuit() == OfflineBaseCard.SPADES)
 			{
 				return item;
 			}

@@ -28,7 +28,7 @@ public class RulesTests : TableTest
 		Assert.Equal(HandValueType.STRAIGHT, TypeOf("5h 3s 4c"));
 		Assert.Equal(HandValueType.STRAIGHT, TypeOf("9h Ts Jc Qd Kh"));
 		Assert.Equal(HandValueType.STRAIGHT_TWO_PAIR, TypeOf("3s 3h 4s 4h 5c 5d"));
-		Assert.Equal(HandValueType.ROYAL_FLUSH, TypeOf("3s 4s 5s 6s 7s 8s 9s Ts Js Qs Ks As"));
+		Assert.Equal(HandValueType.TWELVE_CARD_STRAIGHT, TypeOf("3s 4s 5s 6s 7s 8s 9s Ts Js Qs Ks As"));
 		Assert.Null(TypeOf("9h Ts"));
 		Assert.Null(TypeOf("Ks As 2s"));
 		Assert.Null(TypeOf("3s 3h 4s 4h 6c 6d"));

@@ -18,7 +18,7 @@ namespace SouthernPoker
             int num = 0;
             for (int i = 0; i < sortedCards.Count; i++)
             {
-                if (sortedCards[i].getRank() == 12)
+                if (sortedCards[i].getRank() == OfflineBaseCard.DEUCE)
                 {
                     num++;
                 }
@@ -52,12 +52,12 @@ namespace SouthernPoker
             List<OfflineCard> onOfKind = getOnOfKind(sortedCards, rank, suit, total, aggression, false);
             // Above aggression 100, when answering rank 12, or when nothing matches, the match is
             // returned unfiltered.
-            if (aggression > 100 || rank == 12 || onOfKind.Count <= 0)
+            if (aggression > 100 || rank == OfflineBaseCard.DEUCE || onOfKind.Count <= 0)
             {
                 return (onOfKind);
             }
-            // Matches of rank 9 or lower are cheap and are played at once.
-            if (onOfKind[0].getRank() <= 9)
+            // Matches up to queens are cheap and are played at once.
+            if (onOfKind[0].getRank() <= OfflineBaseCard.QUEEN)
             {
                 return (onOfKind);
             }
@@ -71,7 +71,7 @@ namespace SouthernPoker
             {
                 return (onOfKind);
             }
-            if (onOfKind[0].getRank() == 12)
+            if (onOfKind[0].getRank() == OfflineBaseCard.DEUCE)
             {
                 onOfKind.Clear();
                 return (onOfKind);
@@ -118,27 +118,27 @@ namespace SouthernPoker
                 OfflineSimpleCard[] simpleCards = evalueResult.getSimpleCards();
                 switch (handValueType)
                 {
-                    case 0:
+                    case HandValueType.HIGH_CARD:
                         {
                             return (highCardExecute(sortedCards, simpleCards, aggression, oldPlayer, actor));
                         }
-                    case 1:
+                    case HandValueType.ONE_PAIR:
                         {
                             return (onePairExecute(sortedCards, simpleCards, aggression, oldPlayer, actor));
                         }
-                    case 2:
+                    case HandValueType.THREE_OF_A_KIND:
                         {
                             return (oneThreeOfKindExecute(sortedCards, simpleCards, aggression));
                         }
-                    case 3:
+                    case HandValueType.FOUR_OF_A_KIND:
                         {
                             return (fourOfKindExecute(sortedCards, simpleCards, aggression, oldPlayer, actor));
                         }
-                    case 4:
+                    case HandValueType.STRAIGHT:
                         {
                             return (findStraight(sortedCards, simpleCards, aggression));
                         }
-                    case 5:
+                    case HandValueType.STRAIGHT_TWO_PAIR:
                         {
                             return (straightTwoPairExecute(sortedCards, simpleCards, aggression, actor, oldPlayer));
                         }
@@ -164,7 +164,7 @@ namespace SouthernPoker
                 // plays its strongest answer instead of holding back.
                 aggression = 151;
             }
-            if (evalueResult != null && evalueResult.getHandValueType() == 0 && evalueResult.getSimpleCards()[0].getRank() == 12)
+            if (evalueResult != null && evalueResult.getHandValueType() == HandValueType.HIGH_CARD && evalueResult.getSimpleCards()[0].getRank() == OfflineBaseCard.DEUCE)
             {
                 // A lone rank-12 card on the table also forces aggression to 151, so any
                 // combination that can beat it is played.
@@ -190,7 +190,7 @@ namespace SouthernPoker
             {
                 int handValueType = evalueResult.getHandValueType();
                 int rank = evalueResult.getSimpleCards()[0].getRank();
-                if (handValueType == 0 && rank == 12 || handValueType == 1 && rank == 12 || handValueType == 5)
+                if (handValueType == HandValueType.HIGH_CARD && rank == OfflineBaseCard.DEUCE || handValueType == HandValueType.ONE_PAIR && rank == OfflineBaseCard.DEUCE || handValueType == HandValueType.STRAIGHT_TWO_PAIR)
                 {
                     UnityEngine.Debug.Log("Bat buoc tim tu quy");
                     if (UnityEngine.Random.value < 0.05f)
@@ -217,7 +217,7 @@ namespace SouthernPoker
                 bool flag4 = true;
                 foreach (OfflineCard offlineCard2 in sortedCards)
                 {
-                    if (offlineCard2.getRank() != 12)
+                    if (offlineCard2.getRank() != OfflineBaseCard.DEUCE)
                     {
                         flag4 = false;
                     }
@@ -231,13 +231,13 @@ namespace SouthernPoker
                     }
                     switch (evalueResult.getHandValueType())
                     {
-                        case 0:
+                        case HandValueType.HIGH_CARD:
                             return (highCardExecute(sortedCards, evalueResult.getSimpleCards(), aggression, oldPlayer, actor));
-                        case 1:
+                        case HandValueType.ONE_PAIR:
                             return (onePairExecute(sortedCards, evalueResult.getSimpleCards(), aggression, oldPlayer, actor));
-                        case 2:
+                        case HandValueType.THREE_OF_A_KIND:
                             return (oneThreeOfKindExecute(sortedCards, evalueResult.getSimpleCards(), aggression));
-                        case 3:
+                        case HandValueType.FOUR_OF_A_KIND:
                             return (fourOfKindExecute(sortedCards, evalueResult.getSimpleCards(), aggression, oldPlayer, actor));
                     }
                 }
@@ -259,7 +259,7 @@ namespace SouthernPoker
 
             if (aggression >= 150)
             {
-                if (simpleCards[0].getRank() == 12)
+                if (simpleCards[0].getRank() == OfflineBaseCard.DEUCE)
                 {
                     int cardCount = 0;
                     if (oldPlayer != null)
@@ -278,7 +278,7 @@ namespace SouthernPoker
             List<OfflineCard> list = new List<OfflineCard>();
             foreach (OfflineCard offlineCard2 in sortedCards)
             {
-                if (offlineCard2.getRank() == 12)
+                if (offlineCard2.getRank() == OfflineBaseCard.DEUCE)
                 {
                     offlineCard = offlineCard2;
                 }
@@ -292,7 +292,7 @@ namespace SouthernPoker
                 EvalueResult eval = HandEvaluator.getEvalueCard(list);
                 // count is taken before any removal, so count == 2 means the hand was exactly this
                 // rank-12 card plus one other.
-                if (count == 2 || (eval != null && eval.getHandValueType() >= 1))
+                if (count == 2 || (eval != null && eval.getHandValueType() >= HandValueType.ONE_PAIR))
                 {
                     if (offlineCard.getRank() > simpleCards[0].getRank() || (offlineCard.getRank() == simpleCards[0].getRank() && offlineCard.getSuit() > simpleCards[0].getSuit()))
                     {
@@ -307,7 +307,7 @@ namespace SouthernPoker
             List<OfflineCard> copyList = new List<OfflineCard>(sortedCards);
             List<OfflineCard> onOfKind = getOnOfKind(sortedCards, -1, -1, 4, aggression, false);
             List<OfflineCard> list2 = findStraightTwoPair(sortedCards, -1, -1, 3, aggression);
-            if (simpleCards[0].getRank() == 12)
+            if (simpleCards[0].getRank() == OfflineBaseCard.DEUCE)
             {
                 if (onOfKind.Count > 0)
                 {
@@ -320,7 +320,7 @@ namespace SouthernPoker
             }
             // Four of a kind is kept available for play if it contains rank 12; otherwise it is
             // set aside.
-            if (!hasCardRank(onOfKind, 12))
+            if (!hasCardRank(onOfKind, OfflineBaseCard.DEUCE))
             {
                 foreach (OfflineCard offlineCard3 in onOfKind)
                 {
@@ -390,11 +390,11 @@ namespace SouthernPoker
 
 
                 list4next = getHighCard(sortedCards, simpleCards[0].getRank(), simpleCards[0].getSuit(), aggression, cardCount2, actor);
-                // When the lowest answer only matches the table rank and that rank is above 9, the
-                // bot passes 40% of the time to save a high card.
+                // When the lowest answer only matches the table rank and that rank is above a
+                // queen, the bot passes 40% of the time to save a high card.
                 if (list4next.Count > 0 && simpleCards[0].getRank() == list4next[0].getRank())
                 {
-                    if (list4next[0].getRank() > 9)
+                    if (list4next[0].getRank() > OfflineBaseCard.QUEEN)
                     {
                         float ra = UnityEngine.Random.value;
                         if (ra < 0.4f)
@@ -422,7 +422,7 @@ namespace SouthernPoker
             int count = sortedCards.Count;
             // Only a rank-12 pair is answered with bombs: first a run of four pairs, then four of
             // a kind.
-            if (simpleCards[0].getRank() == 12)
+            if (simpleCards[0].getRank() == OfflineBaseCard.DEUCE)
             {
                 List<OfflineCard> list = findStraightTwoPair(sortedCards, -1, -1, 4, aggression);
                 if (list.Count == 8)
@@ -510,7 +510,7 @@ namespace SouthernPoker
                 if (list4.Count > 0)
                 {
                     // With 10 or fewer remaining cards the first straight found is led. Otherwise
-                    // only a straight starting below rank 6 is led.
+                    // only a straight starting below a nine is led.
                     if (sortedCards.Count <= 10)
                     {
                         return (list4[0]);
@@ -518,7 +518,7 @@ namespace SouthernPoker
 
                     foreach (List<OfflineCard> list5 in list4)
                     {
-                        if (list5.Count > 0 && list5[0].getRank() < 6)
+                        if (list5.Count > 0 && list5[0].getRank() < OfflineBaseCard.NINE)
                         {
                             return (list5);
                         }
@@ -536,9 +536,9 @@ namespace SouthernPoker
                 if (onOfKind3.Count > 0)
                 {
                     OfflineCard offlineCard7 = getThreeSpade(onOfKind3);
-                    // A triple is led when it holds the card getThreeSpade finds, is below rank 8,
+                    // A triple is led when it holds the card getThreeSpade finds, is below a jack,
                     // or aggression is at least 150.
-                    if (offlineCard7 != null || onOfKind3[0].getRank() < 8 || aggression >= 150)
+                    if (offlineCard7 != null || onOfKind3[0].getRank() < OfflineBaseCard.JACK || aggression >= 150)
                     {
                         return (onOfKind3);
                     }
@@ -550,7 +550,7 @@ namespace SouthernPoker
                 if (onOfKind4.Count > 0)
                 {
                     OfflineCard offlineCard8 = getThreeSpade(onOfKind4);
-                    if (offlineCard8 != null || onOfKind4[0].getRank() < 6 || aggression >= 150)
+                    if (offlineCard8 != null || onOfKind4[0].getRank() < OfflineBaseCard.NINE || aggression >= 150)
                     {
                         return (onOfKind4);
                     }
@@ -558,7 +558,7 @@ namespace SouthernPoker
 
                 if (onOfKind3.Count > 0 && num < 5)
                 {
-                    if (onOfKind3[0].getRank() != 12)
+                    if (onOfKind3[0].getRank() != OfflineBaseCard.DEUCE)
                     {
                         return (onOfKind3);
                     }
@@ -571,7 +571,7 @@ namespace SouthernPoker
                     {
                         if (num <= 3)
                             return (onOfKind4);
-                        if (num <= 5 && onOfKind4[0].getRank() != 12)
+                        if (num <= 5 && onOfKind4[0].getRank() != OfflineBaseCard.DEUCE)
                             return (onOfKind4);
                     }
                 }
@@ -585,7 +585,7 @@ namespace SouthernPoker
                     {
                         for (int indexDuece = 0; indexDuece < sortedCards.Count; indexDuece++)
                         {
-                            if (sortedCards[indexDuece].getRank() == 12)
+                            if (sortedCards[indexDuece].getRank() == OfflineBaseCard.DEUCE)
                             {
                                 list.Add(sortedCards[indexDuece]);
                             }

@@ -23,8 +23,8 @@ namespace SouthernPoker
 			int index = 0;
 			// Builds the deck in order: suits 3 to 0, ranks 12 to 0. One card object is made per
 			// deck and reused across rounds through reset.
-			for (int suit = 3 ; suit >= 0 ; suit--) {
-				for (int rank = 12 ; rank >= 0 ; rank--) {
+			for (int suit = OfflineBaseCard.HEARTS ; suit >= 0 ; suit--) {
+				for (int rank = OfflineBaseCard.DEUCE ; rank >= 0 ; rank--) {
 					OfflineCard card = (OfflineCard)MonoBehaviour.Instantiate (table.CardPref, Vector3.zero, Quaternion.identity);
 					card.init (table.potObject.transform, suit, rank);
 					this.cards [index++] = card;
