@@ -73,7 +73,7 @@ public class CacheUtils
 		return PlayerPrefs.GetInt(TOTAL_PLAYED, 0);
 	}
 
-	public static List<OfflinePlayer> getPlayer(OfflinePlayer[] activePlayer, OfflineDeck desk)
+	public static List<OfflinePlayer> getPlayer(OfflinePlayer[] activePlayer, OfflineDeck deck)
 	{
 		List<OfflinePlayer> list = new List<OfflinePlayer>();
 		try
@@ -88,12 +88,12 @@ public class CacheUtils
 			// separated by '-' and each card being two characters.
 			string[] playerPrefs = playerPref.Split('@');
 			// The deck is reset so that restored hands are dealt fresh from it.
-			desk.reset();
+			deck.reset();
 			for (int i = 0; i < playerPrefs.Length; i++)
 			{
 				string[] infos = playerPrefs[i].Trim().Split(',');
-				int num = int.Parse(infos[0].Trim());
-				OfflinePlayer offlinePlayer = activePlayer[num];
+				int index = int.Parse(infos[0].Trim());
+				OfflinePlayer offlinePlayer = activePlayer[index];
 				string nickName = infos[1].Trim();
 				offlinePlayer.setNickName(nickName);
 				offlinePlayer.IsPassTurn = bool.Parse(infos[2].Trim());
@@ -101,11 +101,11 @@ public class CacheUtils
 				Debug.Log("deal from cache - " + nickName + " | player.score: " + offlinePlayer.score);
 				for (int j = 0; j < cards.Length; j++)
 				{
-					char cSuit = cards[j][0];
-					char rank = cards[j][1];
+					char rank = cards[j][0];
+					char suit = cards[j][1];
 					// The first character goes to the rank lookup and the second to the suit
 					// lookup, so this must match the order toCacheString writes.
-					offlinePlayer.AddCard(desk.deal(OfflineBaseCard.GetRankBySymbol(cSuit.ToString()), OfflineBaseCard.GetSuitBySymbol(rank.ToString())));
+					offlinePlayer.AddCard(deck.deal(OfflineBaseCard.GetRankBySymbol(rank.ToString()), OfflineBaseCard.GetSuitBySymbol(suit.ToString())));
 				}
 				offlinePlayer.lockCards(true);
 				list.Add(offlinePlayer);
@@ -120,11 +120,11 @@ public class CacheUtils
 
 	private static string getPlayerInfo(OfflinePlayer p, int i)
 	{
-		string str = i + "," + p.getNickName() + "," + p.IsPassTurn + string.Empty;
+		string str = i + "," + p.getNickName() + "," + p.IsPassTurn;
 		string cString = string.Empty;
-		foreach (OfflineCard advCard in p.getCardList())
+		foreach (OfflineCard card in p.getCardList())
 		{
-			cString = cString + advCard.toCacheString() + "-";
+			cString = cString + card.toCacheString() + "-";
 		}
 		// This drops the trailing '-'. An empty hand leaves the entry ending in ",".
 		if (cString.Length > 1)

@@ -17,13 +17,11 @@ public class EvalueResult
     /// </summary>
     public EvalueResult(string data)
     {
-        char[] slipChar1 = { ',' };
-        string[] strData = data.Trim().Split(slipChar1);
+        string[] strData = data.Trim().Split(',');
 
         handValueType = int.Parse(strData[0].Trim());
 
-        char[] slipChar2 = { '-' };
-        string[] strCardTypes = strData[1].Trim().Split(slipChar2);
+        string[] strCardTypes = strData[1].Trim().Split('-');
 
         simpleCards = new OfflineSimpleCard[strCardTypes.Length];
         for (int i = 0; i < strCardTypes.Length; i++)

@@ -35,11 +35,7 @@ public class FakeCards
 
         if (!string.IsNullOrEmpty(str))
         {
-            char[] separators = new char[]
-                    {
-                        ','
-                    };
-            string[] arrayStr = str.Split(separators);
+            string[] arrayStr = str.Split(',');
             for (int i = 0; i < arrayStr.Length; i++)
             {
                 char rank = arrayStr[i][0];

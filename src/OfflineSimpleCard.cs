@@ -36,11 +36,7 @@ public struct OfflineSimpleCard
 		// "3s, 4h" parses, but an empty part such as a trailing comma throws.
 		if (!string.IsNullOrEmpty(str))
 		{
-			char[] separator = new char[]
-			{
-				','
-			};
-			string[] array = str.Split(separator);
+			string[] array = str.Split(',');
 			for (int i = 0; i < array.Length; i++)
 			{
 				list.Add(new OfflineSimpleCard(array[i].Trim()));
@@ -53,7 +49,7 @@ public struct OfflineSimpleCard
     {
         // This is the inverse of the string constructor. rank and suit must be valid indexes into
         // the symbol tables.
-        return OfflineBaseCard.RANK_SYMBOLS[this.rank] + string.Empty + OfflineBaseCard.SUIT_SYMBOLS[this.suit];
+        return OfflineBaseCard.RANK_SYMBOLS[this.rank] + OfflineBaseCard.SUIT_SYMBOLS[this.suit];
     }
 
     public int getSuit()

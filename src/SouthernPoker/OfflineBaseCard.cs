@@ -81,8 +81,7 @@ namespace SouthernPoker
         /// </summary>
         public void convertStringNumber(string str)
         {
-            char[] delimiterChars = { '-' };
-            string[] strs = str.Split(delimiterChars);
+            string[] strs = str.Split('-');
             int rank1 = rank;
             int suit1 = suit;
             try
@@ -178,7 +177,7 @@ namespace SouthernPoker
         /// </summary>
         public string toCacheString()
         {
-            return RANK_SYMBOLS[rank] + string.Empty + SUIT_SYMBOLS[suit];
+            return RANK_SYMBOLS[rank] + SUIT_SYMBOLS[suit];
         }
 
         public string toString()

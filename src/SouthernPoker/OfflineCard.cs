@@ -174,15 +174,15 @@ namespace SouthernPoker
 			this.back.depth = depth;
 		}
 		
-		public void setSelected (bool isslect)
+		public void setSelected (bool selected)
 		{
-			this.selected = isslect;
+			this.selected = selected;
 		}
 		
-		public void setZ (float ab)
+		public void setZ (float angle)
 		{
-			front.transform.localRotation = Quaternion.Euler (new Vector3 (0, 0, ab));
-			back.transform.localRotation = Quaternion.Euler (new Vector3 (0, 0, ab));
+			front.transform.localRotation = Quaternion.Euler (new Vector3 (0, 0, angle));
+			back.transform.localRotation = Quaternion.Euler (new Vector3 (0, 0, angle));
 		}
 		
 		/// <summary>
