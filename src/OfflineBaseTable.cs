@@ -173,7 +173,7 @@ public class OfflineBaseTable : MonoBehaviour
     {
         // Cards per hand: 4 players give 13 each, and 3 players give 17 each with 1 card left in
         // the deck.
-        int num = OfflineDeck.NO_OF_CARDS / this.activePlayer.Length;
+        int cardsPerHand = OfflineDeck.NO_OF_CARDS / this.activePlayer.Length;
         // Preset hands are switched off when all four preset lists are empty.
         if (SPConstant.cardList1.Count == 0 && SPConstant.cardList2.Count == 0 && SPConstant.cardList3.Count == 0 && SPConstant.cardList4.Count == 0)
         {
@@ -253,34 +253,34 @@ public class OfflineBaseTable : MonoBehaviour
             OfflinePlayer player = this.activePlayer[j];
             player.enablePassIcon(false);
             // Reduces the remaining draw by the number of preset cards, so each hand still totals
-            // num.
-            int size = num;
-            // Only seats 0 to 3 receive preset lists. Any further seat gets a full draw of num.
+            // cardsPerHand.
+            int size = cardsPerHand;
+            // Only seats 0 to 3 receive preset lists. Any further seat gets a full hand.
             switch (j)
             {
                 case 0:
-                    size = num - card1.Count;
+                    size = cardsPerHand - card1.Count;
                     foreach (var item in card1)
                     {
                         addCardCheckFirst(item, player, firstWin, j);
                     }
                     break;
                 case 1:
-                    size = num - card2.Count;
+                    size = cardsPerHand - card2.Count;
                     foreach (var item in card2)
                     {
                         addCardCheckFirst(item, player, firstWin, j);
                     }
                     break;
                 case 2:
-                    size = num - card3.Count;
+                    size = cardsPerHand - card3.Count;
                     foreach (var item in card3)
                     {
                         addCardCheckFirst(item, player, firstWin, j);
                     }
                     break;
                 case 3:
-                    size = num - card4.Count;
+                    size = cardsPerHand - card4.Count;
                     foreach (var item in card4)
                     {
                         addCardCheckFirst(item, player, firstWin, j);

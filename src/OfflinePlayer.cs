@@ -118,8 +118,8 @@ public class OfflinePlayer : MonoBehaviour
 		{
 			// 1.3335 sits just above 4:3 (1.3333), so 4:3 and narrower screens get the 3x4 grid
 			// scale. This applies only to the human seat.
-			float num = (float)Screen.width / (float)Screen.height;
-			if (num < 1.3335f)
+			float aspect = (float)Screen.width / Screen.height;
+			if (aspect < 1.3335f)
 			{
 				this.grid.transform.localScale = SPConstant.PLAYER_GRID_SCALE_3x4;
 			}
@@ -132,7 +132,7 @@ public class OfflinePlayer : MonoBehaviour
 		{
 			this.grid.onCustomSort = this.Compare;
 		}
-		this.grid.onReposition = new UIGrid.OnReposition(this.OnReposition);
+		this.grid.onReposition = this.OnReposition;
 		this.winLabel.enabled = false;
 	}
 
@@ -151,8 +151,7 @@ public class OfflinePlayer : MonoBehaviour
 		this.winLabel.enabled = true;
 		this.winLabel.color = Color.red;
 		this.winLabel.text = "+" + plus;
-		OfflinePlayer[] list = new OfflinePlayer[]{ this };
-		CacheUtils.saveScore(list);
+		CacheUtils.saveScore(new OfflinePlayer[]{ this });
 		yield return new WaitForSeconds(MainMenu.timeBonus());
 		this.winLabel.enabled = false;
 		this.isLockWinLabel = false;
@@ -277,8 +276,7 @@ public class OfflinePlayer : MonoBehaviour
 		this.winLabel.enabled = true;
 		this.winLabel.color = Color.yellow;
 		this.winLabel.text = "-" + plus;
-		OfflinePlayer[] list = new OfflinePlayer[]{ this };
-		CacheUtils.saveScore(list);
+		CacheUtils.saveScore(new OfflinePlayer[]{ this });
 		this.faultCardSprite.gameObject.SetActive(true);
 		yield return new WaitForSeconds(MainMenu.timeFault());
 		this.faultCardSprite.gameObject.SetActive(false);
@@ -367,26 +365,26 @@ public class OfflinePlayer : MonoBehaviour
 		for (int i = 0; i < childList.Count; i++)
 		{
 			Transform transform = childList[i];
-			OfflineCard component = transform.GetComponent<OfflineCard>();
-			SpringPosition component2 = transform.GetComponent<SpringPosition>();
-			if (component2 != null)
+			OfflineCard card = transform.GetComponent<OfflineCard>();
+			SpringPosition spring = transform.GetComponent<SpringPosition>();
+			if (spring != null)
 			{
-				component2.enabled = true;
+				spring.enabled = true;
 			}
-			component.setSelected(false);
+			card.setSelected(false);
 			if (!this.isBot)
 			{
 				// The local player's cards start at depth 101 so they draw above bot hands, which
 				// use 1 upward; depth follows grid order left to right.
-				component.setDepth(100 + i + 1);
+				card.setDepth(100 + i + 1);
 			}
 			else
 			{
-				component.setDepth(i + 1);
+				card.setDepth(i + 1);
 			}
 			if (this.iscurve)
 			{
-				float num = (float)childList.Count / 2f;
+				float num = childList.Count / 2f;
 				if (childList.Count % 2 == 0)
 				{
 					num += 0.5f;
@@ -400,7 +398,7 @@ public class OfflinePlayer : MonoBehaviour
 				// cards give 1.5, 0.5, -0.5, -1.5. A single card gets offset 0. The spread angle
 				// is 160 divided by the count, capped at 45, so 3 cards give 45 and 8 cards give
 				// 20.
-				component.calcCurve(num - (float)i - 1f, Math.Min(160f / childList.Count, 45f), base.transform.eulerAngles.z);
+				card.calcCurve(num - i - 1f, Math.Min(160f / childList.Count, 45f), base.transform.eulerAngles.z);
 			}
 		}
 	}
@@ -509,8 +507,7 @@ public class OfflinePlayer : MonoBehaviour
 		this.winLabel.enabled = true;
 		this.winLabel.color = Color.green;
 		this.winLabel.text = "+" + plus;
-		OfflinePlayer[] list = new OfflinePlayer[]{ this };
-		CacheUtils.saveScore(list);
+		CacheUtils.saveScore(new OfflinePlayer[]{ this });
 		yield return new WaitForSeconds(MainMenu.timeWin());
 		this.winLabel.enabled = false;
 		this.isLockWinLabel = false;
