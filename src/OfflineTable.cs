@@ -44,23 +44,23 @@ public class OfflineTable : OfflineBaseTable
             List<OfflineCard> result = SuggestionCard.getCardList(actor.getCardList(), card, evalueResult);
             if (result.Count > 0)
             {
-                foreach (OfflineCard card2 in result)
+                foreach (OfflineCard suggested in result)
                 {
                     // The tapped card is already in the list, so it is skipped here to avoid
                     // adding it twice.
-                    if ((card.getRank() != card2.getRank()) || (card.getSuit() != card2.getSuit()))
+                    if ((card.getRank() != suggested.getRank()) || (card.getSuit() != suggested.getSuit()))
                     {
                         // Each suggested card has its selection state flipped to match being added
                         // to the play list.
-                        if (!card2.getSelected())
+                        if (!suggested.getSelected())
                         {
-                            card2.pushOn();
+                            suggested.pushOn();
                         }
                         else
                         {
-                            card2.pushOff();
+                            suggested.pushOff();
                         }
-                        cardToPlayList.Add(card2);
+                        cardToPlayList.Add(suggested);
                     }
                 }
                 Debug.Log("found suggestion cards");
@@ -208,11 +208,10 @@ public class OfflineTable : OfflineBaseTable
 			print(player.name + " |stt: " + (i + 1));
 		}
 		if(GameManager.Instance.Authenticated){
-			long c = 0;
 			// The games-played counter is bumped locally either way and posted to the leaderboard
 			// only when signed in.
-			c += PlayerPrefs.GetInt(SPConstant.KEY_MOST_PLAY)+1;
-			PlayerPrefs.SetInt(SPConstant.KEY_MOST_PLAY, int.Parse(string.Empty + c));
+			long c = PlayerPrefs.GetInt(SPConstant.KEY_MOST_PLAY)+1;
+			PlayerPrefs.SetInt(SPConstant.KEY_MOST_PLAY, (int)c);
 			GameManager.Instance.PutScore(c, SPConstant.LEADER_BOARD_MOST_PLAY);
 
 		}else{
@@ -281,16 +280,15 @@ public class OfflineTable : OfflineBaseTable
 
 		for (int i = 0; i < activePlayer.Length; i++)
 		{
-			var index = i;
-			if (!activePlayer[index].autoStart() || !activePlayer[index].isActive())
+			if (!activePlayer[i].autoStart() || !activePlayer[i].isActive())
 			{
-				activePlayer[index].Reset();
+				activePlayer[i].Reset();
 			}
 
-			activePlayer[index].showScore =false;
-			activePlayer[index].showRank = false;
-			activePlayer[index].enableFireIcon(false);
-			activePlayer[index].enableStartIcon(false);
+			activePlayer[i].showScore =false;
+			activePlayer[i].showRank = false;
+			activePlayer[i].enableFireIcon(false);
+			activePlayer[i].enableStartIcon(false);
 		}
 		deck.shuffle();
 		if (initPlayerAndCardCache(firstWin))
@@ -315,15 +313,14 @@ public class OfflineTable : OfflineBaseTable
 
 			for (int i = 0; i < activePlayer.Length; i++)
 			{
-				var index = i;
-				activePlayer[index].enterTable(activePlayer[index]);
+				activePlayer[i].enterTable(activePlayer[i]);
 				// A seat that had finished before a resume holds no cards.
-				if (!hasTurnPlayers.Contains(activePlayer[index]))
+				if (!hasTurnPlayers.Contains(activePlayer[i]))
 				{
 					continue;
 				}
-				activePlayer[index].enablePassIcon(activePlayer[index].IsPassTurn);
-				startCardList = activePlayer[index].getCardList();
+				activePlayer[i].enablePassIcon(activePlayer[i].IsPassTurn);
+				startCardList = activePlayer[i].getCardList();
 				enumerator = startCardList.GetEnumerator();
 				while (enumerator.MoveNext())
 				{
@@ -335,19 +332,19 @@ public class OfflineTable : OfflineBaseTable
 				}
 				startCardList.Sort(new CardCompare());
 				CardCompare.addIdPosition(startCardList);
-				ResetCardDepth(startCardList, this.activePlayer[index].name);
-				activePlayer[index].resetCardDepth();
-				if (!loadedServer && (index == (activePlayer.Length - 1)))
+				ResetCardDepth(startCardList, this.activePlayer[i].name);
+				activePlayer[i].resetCardDepth();
+				if (!loadedServer && (i == (activePlayer.Length - 1)))
 				{
 					this.okToDeal = true;
 				}
-				if (activePlayer[index] == actor)
+				if (activePlayer[i] == actor)
 				{
-					activePlayer[index].enableFireIcon(true);
+					activePlayer[i].enableFireIcon(true);
 				}
-				if (activePlayer[index] == hasTurnPlayers[0])
+				if (activePlayer[i] == hasTurnPlayers[0])
 				{
-					activePlayer[index].enableStartIcon(true);
+					activePlayer[i].enableStartIcon(true);
 				}
 			}
 			yield return new WaitForSeconds(0.2f);
@@ -588,7 +585,7 @@ public class OfflineTable : OfflineBaseTable
 
 	public void removeCardToPlay(OfflineCard card)
 	{
-		bool success = cardToPlayList.Remove(card);
+		cardToPlayList.Remove(card);
 		if (playButton != null)
 		{
 			playButton.isEnabled = HandEvaluator.checkValid(cardToPlayList, evalueResult);
@@ -624,9 +621,9 @@ public class OfflineTable : OfflineBaseTable
 		if (actor == hasFocusPlayer || getNumHasTurn() == 0)
 		{
 			evalueResult = null;
-			for (int num = 0; num < hasTurnPlayers.Count; num++)
+			for (int i = 0; i < hasTurnPlayers.Count; i++)
 			{
-				hasTurnPlayers[num].IsPassTurn = false;
+				hasTurnPlayers[i].IsPassTurn = false;
 			}
 			StartCoroutine(waitingForReset());
 			OfflineBaseTable.isDeuce = false;
@@ -635,7 +632,7 @@ public class OfflineTable : OfflineBaseTable
 		}
 		if (actor.IsPassTurn)
 		{
-            bool isp = false;
+            bool canCut = false;
             if (evalueResult != null)
             {
                 // A player who passed may still act if the pot is a deuce, a pair of deuces or a
@@ -647,11 +644,11 @@ public class OfflineTable : OfflineBaseTable
                     cards.Sort(new CardCompare());
                     if (OfflineBotUtils.findStraightTwoPair(cards, -1, -1, 4, 500).Count > 0)
                     {
-                        isp = true;
+                        canCut = true;
                     }
                 }
             }
-            if (!isp)
+            if (!canCut)
             {
                 rotateActor();
                 return;
@@ -674,9 +671,9 @@ public class OfflineTable : OfflineBaseTable
 		if ((actor == hasFocusPlayer) || (getNumHasTurn() == 0))
 		{
 			evalueResult = null;
-			for (int num = 0; num < hasTurnPlayers.Count; num++)
+			for (int i = 0; i < hasTurnPlayers.Count; i++)
 			{
-				hasTurnPlayers[num].IsPassTurn = false;
+				hasTurnPlayers[i].IsPassTurn = false;
 			}
 			StartCoroutine(waitingForReset());
 			if (!actor.isBot)
@@ -779,13 +776,13 @@ public class OfflineTable : OfflineBaseTable
 		if (cardToPlayList.Count > 0)
 		{
 			yield return new WaitForSeconds(0.05f);
-			EvalueResult cardList2Result = HandEvaluator.getEvalueCard(cardToPlayList);
-			if (cardList2Result != null)
+			EvalueResult botResult = HandEvaluator.getEvalueCard(cardToPlayList);
+			if (botResult != null)
 			{
-				checkCard(cardToPlayList, cardList2Result);
+				checkCard(cardToPlayList, botResult);
 			}
-			HandEvaluator.playerKillOrFault(evalueResult, cardList2Result, actor, hasFocusPlayer);
-			evalueResult = cardList2Result;
+			HandEvaluator.playerKillOrFault(evalueResult, botResult, actor, hasFocusPlayer);
+			evalueResult = botResult;
 			hasFocusPlayer = actor;
 			playToPot(cardToPlayList);
 			// After a play the bot's turn ends through passClick after a short delay.
