@@ -15,15 +15,15 @@ namespace SouthernPoker
         /// </summary>
         public static int CountDeuce(List<OfflineCard> sortedCards)
         {
-            int num = 0;
+            int count = 0;
             for (int i = 0; i < sortedCards.Count; i++)
             {
                 if (sortedCards[i].getRank() == OfflineBaseCard.DEUCE)
                 {
-                    num++;
+                    count++;
                 }
             }
-            return (num);
+            return (count);
         }
 
         /// <summary>
@@ -34,19 +34,19 @@ namespace SouthernPoker
         /// </summary>
         public static List<OfflineCard> executePairCard(List<OfflineCard> sortedCards, int rank, int suit, int total, int aggression)
         {
-            foreach (OfflineCard offlineCard in findStraightTwoPair(sortedCards, -1, -1, 4, aggression))
+            foreach (OfflineCard card in findStraightTwoPair(sortedCards, -1, -1, 4, aggression))
             {
-                sortedCards.Remove(offlineCard);
+                sortedCards.Remove(card);
             }
             if (total < 4)
             {
-                foreach (OfflineCard offlineCard2 in getOnOfKind(sortedCards, -1, -1, 4, aggression, false))
+                foreach (OfflineCard card in getOnOfKind(sortedCards, -1, -1, 4, aggression, false))
                 {
-                    sortedCards.Remove(offlineCard2);
+                    sortedCards.Remove(card);
                 }
-                foreach (OfflineCard offlineCard3 in findStraightTwoPair(sortedCards, -1, -1, 3, aggression))
+                foreach (OfflineCard card in findStraightTwoPair(sortedCards, -1, -1, 3, aggression))
                 {
-                    sortedCards.Remove(offlineCard3);
+                    sortedCards.Remove(card);
                 }
             }
             List<OfflineCard> onOfKind = getOnOfKind(sortedCards, rank, suit, total, aggression, false);
@@ -61,9 +61,9 @@ namespace SouthernPoker
             {
                 return (onOfKind);
             }
-            foreach (OfflineCard offlineCard4 in onOfKind)
+            foreach (OfflineCard card in onOfKind)
             {
-                sortedCards.Remove(offlineCard4);
+                sortedCards.Remove(card);
             }
             // For a high match the set is taken out, and it is played if the remaining cards still
             // form any evaluable hand. This mutates sortedCards further.
@@ -96,8 +96,8 @@ namespace SouthernPoker
             {
                 return list;
             }
-            List<OfflineCard> list2 = executePairCard(sortedCards, simpleCards[0].getRank(), simpleCards[0].getSuit(), 4, aggression);
-            return (list2);
+            List<OfflineCard> higherFour = executePairCard(sortedCards, simpleCards[0].getRank(), simpleCards[0].getSuit(), 4, aggression);
+            return (higherFour);
         }
 
         /// <summary>
@@ -171,7 +171,7 @@ namespace SouthernPoker
                 aggression = 151;
             }
             // This value is computed but not read again in this method.
-            float num = (float)UnityEngine.Random.value + (float)(2 - count) * 0.2f - 0.3f;
+            float num = UnityEngine.Random.value + (2 - count) * 0.2f - 0.3f;
             if (evalueResult == null)
             {
                 // When the bot leads with two to four cards, half the time it tries a fake opening
@@ -195,10 +195,10 @@ namespace SouthernPoker
                     UnityEngine.Debug.Log("Bat buoc tim tu quy");
                     if (UnityEngine.Random.value < 0.05f)
                     {
-                        List<OfflineCard> list2 = FakeBotExecutes.randomHighCard(new List<OfflineCard>(sortedCards), true, actor);
-                        if (list2.Count > 0)
+                        List<OfflineCard> fakeFourOfKind = FakeBotExecutes.randomHighCard(new List<OfflineCard>(sortedCards), true, actor);
+                        if (fakeFourOfKind.Count > 0)
                         {
-                            return (list2);
+                            return (fakeFourOfKind);
                         }
                     }
                 }
@@ -214,15 +214,15 @@ namespace SouthernPoker
                 {
                     sortedCards.Remove(offlineCard);
                 }
-                bool flag4 = true;
-                foreach (OfflineCard offlineCard2 in sortedCards)
+                bool onlyDeuces = true;
+                foreach (OfflineCard card in sortedCards)
                 {
-                    if (offlineCard2.getRank() != OfflineBaseCard.DEUCE)
+                    if (card.getRank() != OfflineBaseCard.DEUCE)
                     {
-                        flag4 = false;
+                        onlyDeuces = false;
                     }
                 }
-                if (flag4 && (cardList == null || cardList.Count == 0))
+                if (onlyDeuces && (cardList == null || cardList.Count == 0))
                 {
                     UnityEngine.Debug.Log("---------------------phai danh 2 thoi -------------- " + (evalueResult == null));
                     if (evalueResult == null)
@@ -276,15 +276,15 @@ namespace SouthernPoker
 
             OfflineCard offlineCard = null;
             List<OfflineCard> list = new List<OfflineCard>();
-            foreach (OfflineCard offlineCard2 in sortedCards)
+            foreach (OfflineCard card in sortedCards)
             {
-                if (offlineCard2.getRank() == OfflineBaseCard.DEUCE)
+                if (card.getRank() == OfflineBaseCard.DEUCE)
                 {
-                    offlineCard = offlineCard2;
+                    offlineCard = card;
                 }
                 else
                 {
-                    list.Add(offlineCard2);
+                    list.Add(card);
                 }
             }
             if (offlineCard != null)
@@ -306,56 +306,56 @@ namespace SouthernPoker
             // full hand when no loose single beats the card.
             List<OfflineCard> copyList = new List<OfflineCard>(sortedCards);
             List<OfflineCard> onOfKind = getOnOfKind(sortedCards, -1, -1, 4, aggression, false);
-            List<OfflineCard> list2 = findStraightTwoPair(sortedCards, -1, -1, 3, aggression);
+            List<OfflineCard> straightPairs = findStraightTwoPair(sortedCards, -1, -1, 3, aggression);
             if (simpleCards[0].getRank() == OfflineBaseCard.DEUCE)
             {
                 if (onOfKind.Count > 0)
                 {
                     return (onOfKind);
                 }
-                if (list2.Count > 0)
+                if (straightPairs.Count > 0)
                 {
-                    return (list2);
+                    return (straightPairs);
                 }
             }
             // Four of a kind is kept available for play if it contains rank 12; otherwise it is
             // set aside.
             if (!hasCardRank(onOfKind, OfflineBaseCard.DEUCE))
             {
-                foreach (OfflineCard offlineCard3 in onOfKind)
+                foreach (OfflineCard card in onOfKind)
                 {
-                    sortedCards.Remove(offlineCard3);
+                    sortedCards.Remove(card);
                 }
             }
-            foreach (OfflineCard offlineCard4 in findStraightTwoPair(sortedCards, -1, -1, 3, aggression))
+            foreach (OfflineCard card in findStraightTwoPair(sortedCards, -1, -1, 3, aggression))
             {
-                sortedCards.Remove(offlineCard4);
+                sortedCards.Remove(card);
             }
-            List<List<OfflineCard>> list3 = randomStraight(sortedCards);
-            if (list3.Count > 0)
+            List<List<OfflineCard>> straights = randomStraight(sortedCards);
+            if (straights.Count > 0)
             {
-                foreach (List<OfflineCard> list4 in list3)
+                foreach (List<OfflineCard> straight in straights)
                 {
-                    foreach (OfflineCard offlineCard5 in list4)
+                    foreach (OfflineCard card in straight)
                     {
-                        sortedCards.Remove(offlineCard5);
+                        sortedCards.Remove(card);
                     }
                 }
             }
             List<OfflineCard> onOfKind2 = getOnOfKind(sortedCards, -1, -1, 3, aggression, false);
             if (onOfKind2.Count > 0)
             {
-                foreach (OfflineCard offlineCard6 in onOfKind2)
+                foreach (OfflineCard card in onOfKind2)
                 {
-                    sortedCards.Remove(offlineCard6);
+                    sortedCards.Remove(card);
                 }
             }
             List<OfflineCard> onOfKind3 = getOnOfKind(sortedCards, -1, -1, 2, aggression, false);
             if (onOfKind3.Count > 0)
             {
-                foreach (OfflineCard offlineCard7 in onOfKind3)
+                foreach (OfflineCard card in onOfKind3)
                 {
-                    sortedCards.Remove(offlineCard7);
+                    sortedCards.Remove(card);
                 }
             }
             int cardCount2 = 0;
@@ -366,35 +366,35 @@ namespace SouthernPoker
             }
 
 
-            List<OfflineCard> list4next = getHighCard(sortedCards, simpleCards[0].getRank(), simpleCards[0].getSuit(), aggression, cardCount2, actor);
+            List<OfflineCard> answer = getHighCard(sortedCards, simpleCards[0].getRank(), simpleCards[0].getSuit(), aggression, cardCount2, actor);
 
             // Against a human, the bot always answers when possible, falling back to the
             // unstripped hand.
             if (oldPlayer != null && !oldPlayer.isBot)
             {
-                if (list4next.Count == 0)
+                if (answer.Count == 0)
                 {
 
                     return getHighCard(copyList, simpleCards[0].getRank(), simpleCards[0].getSuit(), aggression, cardCount2, actor);
                 }
 
-                return list4next;
+                return answer;
 
             }
 
 
-            if (list4next.Count >= 1)
+            if (answer.Count >= 1)
             {
-                OfflineCard cardminstep = list4next[0];
+                OfflineCard lowestAnswer = answer[0];
 
 
 
-                list4next = getHighCard(sortedCards, simpleCards[0].getRank(), simpleCards[0].getSuit(), aggression, cardCount2, actor);
+                answer = getHighCard(sortedCards, simpleCards[0].getRank(), simpleCards[0].getSuit(), aggression, cardCount2, actor);
                 // When the lowest answer only matches the table rank and that rank is above a
                 // queen, the bot passes 40% of the time to save a high card.
-                if (list4next.Count > 0 && simpleCards[0].getRank() == list4next[0].getRank())
+                if (answer.Count > 0 && simpleCards[0].getRank() == answer[0].getRank())
                 {
-                    if (list4next[0].getRank() > OfflineBaseCard.QUEEN)
+                    if (answer[0].getRank() > OfflineBaseCard.QUEEN)
                     {
                         float ra = UnityEngine.Random.value;
                         if (ra < 0.4f)
@@ -405,16 +405,16 @@ namespace SouthernPoker
                     }
                 }
 
-                if (list4next.Count == 0)
+                if (answer.Count == 0)
                 {
 
                     // If the second search finds nothing, the first result is restored, so a
                     // non-empty first search always produces a play.
-                    list4next.Add(cardminstep);
+                    answer.Add(lowestAnswer);
                 }
 
             }
-            return (list4next);
+            return (answer);
         }
 
         public static List<OfflineCard> onePairExecute(List<OfflineCard> sortedCards, OfflineSimpleCard[] simpleCards, int aggression, OfflinePlayer oldPlayer, OfflinePlayer actor)
@@ -458,69 +458,68 @@ namespace SouthernPoker
         /// </summary>
         public static List<OfflineCard> RandomMoreCards(List<OfflineCard> sortedCards, int aggression, OfflinePlayer actor)
         {
-            int num = sortedCards.Count;
+            int count = sortedCards.Count;
             List<OfflineCard> list = new List<OfflineCard>();
 
 
-            if (num >= 1)
+            if (count >= 1)
             {
                 OfflineCard offlineCard = sortedCards[0];
-                List<OfflineCard> list2 = findStraightTwoPair(sortedCards, -1, -1, 4, aggression);
-                if (list2.Count > 0)
+                List<OfflineCard> fourPairs = findStraightTwoPair(sortedCards, -1, -1, 4, aggression);
+                if (fourPairs.Count > 0)
                 {
-                    // sortedCards.Count here is still the full hand size, the same as num.
-                    int no = sortedCards.Count;
-                    if (no < 10)
+                    // sortedCards.Count here is still the full hand size, the same as count.
+                    if (sortedCards.Count < 10)
                     {
-                        return (list2);
+                        return (fourPairs);
                     }
                 }
 
-                foreach (OfflineCard offlineCard2 in list2)
+                foreach (OfflineCard card in fourPairs)
                 {
-                    sortedCards.Remove(offlineCard2);
+                    sortedCards.Remove(card);
                 }
                 List<OfflineCard> onOfKind = getOnOfKind(sortedCards, -1, -1, 4, aggression, false);
 
-                if (aggression >= 150 || num < 6)
+                if (aggression >= 150 || count < 6)
                 {
                     if (onOfKind.Count > 0)
                     {
                         return (onOfKind);
                     }
                 }
-                foreach (OfflineCard offlineCard3 in onOfKind)
+                foreach (OfflineCard card in onOfKind)
                 {
-                    sortedCards.Remove(offlineCard3);
+                    sortedCards.Remove(card);
                 }
-                List<OfflineCard> list3 = findStraightTwoPair(sortedCards, -1, -1, 3, aggression);
-                if (list3.Count > 0)
+                List<OfflineCard> threePairs = findStraightTwoPair(sortedCards, -1, -1, 3, aggression);
+                if (threePairs.Count > 0)
                 {
                     if (sortedCards.Count < 8)
                     {
-                        return (list3);
+                        return (threePairs);
                     }
                 }
 
-                foreach (OfflineCard offlineCard4 in list3)
+                foreach (OfflineCard card in threePairs)
                 {
-                    sortedCards.Remove(offlineCard4);
+                    sortedCards.Remove(card);
                 }
-                List<List<OfflineCard>> list4 = randomStraight(sortedCards);
-                if (list4.Count > 0)
+                List<List<OfflineCard>> straights = randomStraight(sortedCards);
+                if (straights.Count > 0)
                 {
                     // With 10 or fewer remaining cards the first straight found is led. Otherwise
                     // only a straight starting below a nine is led.
                     if (sortedCards.Count <= 10)
                     {
-                        return (list4[0]);
+                        return (straights[0]);
                     }
 
-                    foreach (List<OfflineCard> list5 in list4)
+                    foreach (List<OfflineCard> straight in straights)
                     {
-                        if (list5.Count > 0 && list5[0].getRank() < OfflineBaseCard.NINE)
+                        if (straight.Count > 0 && straight[0].getRank() < OfflineBaseCard.NINE)
                         {
-                            return (list5);
+                            return (straight);
                         }
                     }
                     UnityEngine.Debug.Log("-------------------sanh cao hon 10");
@@ -535,10 +534,10 @@ namespace SouthernPoker
                 List<OfflineCard> onOfKind3 = getOnOfKind(sortedCards, -1, -1, 3, aggression, false);
                 if (onOfKind3.Count > 0)
                 {
-                    OfflineCard offlineCard7 = getThreeSpade(onOfKind3);
+                    OfflineCard threeSpade = getThreeSpade(onOfKind3);
                     // A triple is led when it holds the card getThreeSpade finds, is below a jack,
                     // or aggression is at least 150.
-                    if (offlineCard7 != null || onOfKind3[0].getRank() < OfflineBaseCard.JACK || aggression >= 150)
+                    if (threeSpade != null || onOfKind3[0].getRank() < OfflineBaseCard.JACK || aggression >= 150)
                     {
                         return (onOfKind3);
                     }
@@ -549,14 +548,14 @@ namespace SouthernPoker
                 List<OfflineCard> onOfKind4 = getOnOfKind(sortedCards, -1, -1, 2, aggression, false);
                 if (onOfKind4.Count > 0)
                 {
-                    OfflineCard offlineCard8 = getThreeSpade(onOfKind4);
-                    if (offlineCard8 != null || onOfKind4[0].getRank() < OfflineBaseCard.NINE || aggression >= 150)
+                    OfflineCard threeSpade = getThreeSpade(onOfKind4);
+                    if (threeSpade != null || onOfKind4[0].getRank() < OfflineBaseCard.NINE || aggression >= 150)
                     {
                         return (onOfKind4);
                     }
                 }
 
-                if (onOfKind3.Count > 0 && num < 5)
+                if (onOfKind3.Count > 0 && count < 5)
                 {
                     if (onOfKind3[0].getRank() != OfflineBaseCard.DEUCE)
                     {
@@ -565,13 +564,13 @@ namespace SouthernPoker
                 }
                 else
                 {
-                    if (onOfKind.Count > 0 && num < 6)
+                    if (onOfKind.Count > 0 && count < 6)
                         return (onOfKind);
-                    if (onOfKind4.Count > 0 && num < 6)
+                    if (onOfKind4.Count > 0 && count < 6)
                     {
-                        if (num <= 3)
+                        if (count <= 3)
                             return (onOfKind4);
-                        if (num <= 5 && onOfKind4[0].getRank() != OfflineBaseCard.DEUCE)
+                        if (count <= 5 && onOfKind4[0].getRank() != OfflineBaseCard.DEUCE)
                             return (onOfKind4);
                     }
                 }
@@ -605,9 +604,7 @@ namespace SouthernPoker
                         list.Add(sortedCards[0]);
                         return (list);
                     }
-                    int index = 0;
-
-                    index = sortedCards.Count / 2;
+                    int index = sortedCards.Count / 2;
                     if (sortedCards.Count > 2)
                     {
 
@@ -679,29 +676,29 @@ namespace SouthernPoker
                 sortedCards.Remove(c);
             }
 
-            List<List<OfflineCard>> ls = randomStraight(sortedCards);
-            if (ls.Count > 0)
+            List<List<OfflineCard>> straights = randomStraight(sortedCards);
+            if (straights.Count > 0)
             {
-                foreach (List<OfflineCard> list2 in ls)
+                foreach (List<OfflineCard> straight in straights)
                 {
-                    foreach (OfflineCard c in list2)
+                    foreach (OfflineCard c in straight)
                     {
                         sortedCards.Remove(c);
                     }
                 }
             }
-            List<OfflineCard> list3 = getOnOfKind(sortedCards, -1, -1, 3, aggression, false);
-            if (list3.Count > 0)
+            List<OfflineCard> threeOfKind = getOnOfKind(sortedCards, -1, -1, 3, aggression, false);
+            if (threeOfKind.Count > 0)
             {
-                foreach (OfflineCard c in list3)
+                foreach (OfflineCard c in threeOfKind)
                 {
                     sortedCards.Remove(c);
                 }
             }
-            List<OfflineCard> list4 = getOnOfKind(sortedCards, -1, -1, 2, aggression, false);
-            if (list4.Count > 0)
+            List<OfflineCard> pairs = getOnOfKind(sortedCards, -1, -1, 2, aggression, false);
+            if (pairs.Count > 0)
             {
-                foreach (OfflineCard c in list4)
+                foreach (OfflineCard c in pairs)
                 {
                     sortedCards.Remove(c);
                 }
@@ -720,9 +717,7 @@ namespace SouthernPoker
                 else
                 {
 
-                    int index = 0;
-
-                    index = sortedCards.Count / 2;
+                    int index = sortedCards.Count / 2;
                     if (sortedCards.Count > 2)
                     {
                         minlist.Add(sortedCards[index]);
@@ -774,15 +769,15 @@ namespace SouthernPoker
         public static List<OfflineCard> straightTwoPairExecute(List<OfflineCard> sortedCards, OfflineSimpleCard[] simpleCards, int aggression, OfflinePlayer actor, OfflinePlayer oldPlayer)
         {
             int num = sortedCards.Count;
-            int num2 = simpleCards.Length;
-            OfflineSimpleCard offlineSimpleCard = simpleCards[simpleCards.Length - 1];
-            int rank = offlineSimpleCard.getRank();
-            List<OfflineCard> list = findStraightTwoPair(sortedCards, rank, offlineSimpleCard.getSuit(), 4, aggression);
+            int countTarget = simpleCards.Length;
+            OfflineSimpleCard topCard = simpleCards[simpleCards.Length - 1];
+            int rank = topCard.getRank();
+            List<OfflineCard> list = findStraightTwoPair(sortedCards, rank, topCard.getSuit(), 4, aggression);
             if (list.Count == 8)
             {
                 return (list);
             }
-            switch (num2)
+            switch (countTarget)
             {
                 // An eight-card run can only be beaten by another eight-card run, and that search
                 // has already failed.
@@ -800,11 +795,10 @@ namespace SouthernPoker
                         break;
                     }
             }
-            int rank2 = offlineSimpleCard.getRank();
-            List<OfflineCard> list2 = findStraightTwoPair(sortedCards, rank2, offlineSimpleCard.getSuit(), 3, aggression);
-            if (list2.Count > 0)
+            List<OfflineCard> threePairs = findStraightTwoPair(sortedCards, rank, topCard.getSuit(), 3, aggression);
+            if (threePairs.Count > 0)
             {
-                return (list2);
+                return (threePairs);
             }
             return (new List<OfflineCard>());
         }
