@@ -332,8 +332,8 @@ public class HandEvaluator
                     {
                         return new EvalueResult(HandValueType.THREE_OF_A_KIND, sortedCards);
                     }
-                    List<OfflineCard> tmp312 = findStraight(sortedCards);
-                    if (tmp312 != null && tmp312.Count == total)
+                    List<OfflineCard> tmp = findStraight(sortedCards);
+                    if (tmp != null && tmp.Count == total)
                     {
                         return new EvalueResult(HandValueType.STRAIGHT, sortedCards);
                     }
@@ -347,8 +347,8 @@ public class HandEvaluator
                     {
                         return new EvalueResult(HandValueType.FOUR_OF_A_KIND, sortedCards);
                     }
-                    List<OfflineCard> tmp4 = findStraight(sortedCards);
-                    if (tmp4 != null && tmp4.Count == total)
+                    List<OfflineCard> tmp = findStraight(sortedCards);
+                    if (tmp != null && tmp.Count == total)
                     {
                         return new EvalueResult(HandValueType.STRAIGHT, sortedCards);
                     }
@@ -362,8 +362,8 @@ public class HandEvaluator
                         // A twelve-card straight gets its own type 6.
                         return new EvalueResult(total == 12 ? HandValueType.TWELVE_CARD_STRAIGHT : HandValueType.STRAIGHT, sortedCards);
                     }
-                    List<OfflineCard> tmp2 = findStraightTwoPair(sortedCards);
-                    if (tmp2 != null && tmp2.Count == total)
+                    List<OfflineCard> pairs = findStraightTwoPair(sortedCards);
+                    if (pairs != null && pairs.Count == total)
                     {
                         return new EvalueResult(HandValueType.STRAIGHT_TWO_PAIR, sortedCards);
                     }

@@ -200,15 +200,15 @@ public class OfflineBotUtils {
 				if (result.Count == 2) {
 					currentRank++;
 
-					List<OfflineCard> tempCard02 = new List<OfflineCard> ();
+					List<OfflineCard> nextPair = new List<OfflineCard> ();
 					for (int j = i + 1; j < sortedCards.Count; j++) {
 						card = sortedCards [j];
 						if (card.getRank () == currentRank && card.getRank () != OfflineBaseCard.DEUCE) {
-							tempCard02.Add (card);
-							if (tempCard02.Count == 2) {
+							nextPair.Add (card);
+							if (nextPair.Count == 2) {
 								currentRank++;
-								result.AddRange (tempCard02);
-								tempCard02.Clear();
+								result.AddRange (nextPair);
+								nextPair.Clear();
 							}
 							if (result.Count == totalPair2) {
 								if (card.getRank () > rankTarget || (card.getRank() == rankTarget && card.getSuit () > suitTarget)) {

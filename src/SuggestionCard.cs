@@ -14,43 +14,43 @@ public class SuggestionCard
 	/// </summary>
 	protected static List<OfflineCard> findStraight(List<OfflineCard> sortedCards, OfflineCard cardSelected, OfflineSimpleCard[] simpleCards)
 	{
-		int num = simpleCards.Length;
+		int total = simpleCards.Length;
 		int rank = simpleCards[0].getRank();
 		int suit = simpleCards[0].getSuit();
-		int rank2 = simpleCards[num - 1].getRank();
-		int suit2 = simpleCards[num - 1].getSuit();
+		int rank2 = simpleCards[total - 1].getRank();
+		int suit2 = simpleCards[total - 1].getSuit();
 		int count = sortedCards.Count;
-		if (count >= num)
+		if (count >= total)
 		{
 			List<OfflineCard> list = new List<OfflineCard>();
 			for (int i = 0; i < count; i++)
 			{
 				list.Add(sortedCards[i]);
-				int j = sortedCards[i].getRank();
+				int currentRank = sortedCards[i].getRank();
 				// A run can't start below the beaten run's lowest rank.
-				if (j < rank)
+				if (currentRank < rank)
 				{
 					list.Clear();
 					continue;
 				}
-				for (int k = i + 1; k < count; k++)
+				for (int j = i + 1; j < count; j++)
 				{
-					if (list.Count > num)
+					if (list.Count > total)
 					{
 						break;
 					}
-					OfflineCard offlineCard = sortedCards[k];
+					OfflineCard offlineCard = sortedCards[j];
 					// Rank 12 never extends a run, so a run can't end on it.
-					if (offlineCard.getRank() != OfflineBaseCard.DEUCE && offlineCard.getRank() == j + 1)
+					if (offlineCard.getRank() != OfflineBaseCard.DEUCE && offlineCard.getRank() == currentRank + 1)
 					{
 						list.Add(offlineCard);
-						j = offlineCard.getRank();
+						currentRank = offlineCard.getRank();
 					}
-					else if (offlineCard.getRank() == j)
+					else if (offlineCard.getRank() == currentRank)
 					{
 						// A duplicate rank only replaces the top card once the run is full, moving
 						// it to a higher suit of the same rank.
-						if (list.Count == num)
+						if (list.Count == total)
 						{
 							list[list.Count - 1] = offlineCard;
 						}
@@ -62,7 +62,7 @@ public class SuggestionCard
 					}
 					// Once the run has enough cards, only the first one that beats the last play
 					// is checked; if it lacks the chosen card, this start is abandoned.
-					if (list.Count == num && (offlineCard.getRank() > rank2 || (offlineCard.getRank() == rank2 && offlineCard.getSuit() > suit2)))
+					if (list.Count == total && (offlineCard.getRank() > rank2 || (offlineCard.getRank() == rank2 && offlineCard.getSuit() > suit2)))
 					{
 						if (list.Contains(cardSelected))
 						{
@@ -91,14 +91,14 @@ public class SuggestionCard
 		{
 			return list;
 		}
-		int num = totalPair * 2;
+		int totalPair2 = totalPair * 2;
 		OfflineCard item = sortedCards[0];
-		int num2 = item.getRank();
+		int currentRank = item.getRank();
 		list.Add(item);
 		for (int i = 1; i < count; i++)
 		{
 			item = sortedCards[i];
-			if (item.getRank() == num2 && item.getRank() != OfflineBaseCard.DEUCE)
+			if (item.getRank() == currentRank && item.getRank() != OfflineBaseCard.DEUCE)
 			{
 				list.Add(item);
 			}
@@ -106,7 +106,7 @@ public class SuggestionCard
 			{
 				list.Clear();
 				list.Add(item);
-				num2 = item.getRank();
+				currentRank = item.getRank();
 				continue;
 			}
 			// Only the first two cards of a rank form the starting pair; a third resets the
@@ -116,21 +116,21 @@ public class SuggestionCard
 				list.Clear();
 				continue;
 			}
-			num2++;
-			List<OfflineCard> list2 = new List<OfflineCard>();
+			currentRank++;
+			List<OfflineCard> nextPair = new List<OfflineCard>();
 			for (int j = i + 1; j < count; j++)
 			{
 				item = sortedCards[j];
-				if (item.getRank() == num2 && item.getRank() != OfflineBaseCard.DEUCE)
+				if (item.getRank() == currentRank && item.getRank() != OfflineBaseCard.DEUCE)
 				{
-					list2.Add(item);
-					if (list2.Count == 2)
+					nextPair.Add(item);
+					if (nextPair.Count == 2)
 					{
-						num2++;
-						list.AddRange(list2);
-						list2.Clear();
+						currentRank++;
+						list.AddRange(nextPair);
+						nextPair.Clear();
 					}
-					if (list.Count == num)
+					if (list.Count == totalPair2)
 					{
 						if (item.getRank() > rankTarget || (item.getRank() == rankTarget && item.getSuit() > suitTarget))
 						{
@@ -227,12 +227,12 @@ public class SuggestionCard
 			return list;
 		}
 		OfflineCard offlineCard = sortedCards[0];
-		int num = offlineCard.getRank();
+		int currentRank = offlineCard.getRank();
 		list.Add(offlineCard);
 		for (int i = 1; i < count; i++)
 		{
 			offlineCard = sortedCards[i];
-			if (offlineCard.getRank() == num && (num > rankTarget || (num == rankTarget && offlineCard.getSuit() > suitTarget)))
+			if (offlineCard.getRank() == currentRank && (currentRank > rankTarget || (currentRank == rankTarget && offlineCard.getSuit() > suitTarget)))
 			{
 				list.Add(offlineCard);
 				if (list.Count == totalOfKind)
@@ -244,14 +244,14 @@ public class SuggestionCard
 					// A full group without the chosen card restarts from its last card only.
 					list.Clear();
 					list.Add(offlineCard);
-					num = offlineCard.getRank();
+					currentRank = offlineCard.getRank();
 				}
 			}
 			else
 			{
 				list.Clear();
 				list.Add(offlineCard);
-				num = offlineCard.getRank();
+				currentRank = offlineCard.getRank();
 			}
 		}
 		return new List<OfflineCard>();
